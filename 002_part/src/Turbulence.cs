@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class Turbulence : MonoBehaviour {
+
+	public float power = 1f;
+
+	public float initAtKnots = 30f;
+	
+	private Aircraft aircraft;
+	private Vector3 firstPosition;
+	
+	// Use this for initialization
+	void Start () {
+		aircraft = GameObject.FindObjectOfType<Aircraft>();
+		firstPosition = transform.localPosition;
+	}
+	
+	/// <summary>
+	/// Reschedules itself through Invoke, so each call keeps the shakes going.
+	/// </summary>
+	void turbulence(){
+		
+		float plus =  0f;
+		
+		// choise a wheater
+		float timeToNextTubulence=0f;
+		// Rougher weather gives bigger shakes and shorter gaps. The int Random.Range excludes its
+		// maximum, e.g. 0 to 4 for a clear sky.
+		if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_CLEAR_SKY) { plus = Random.Range(0,5); timeToNextTubulence = Random.Range(3, 15);}
+		else if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_SOME_CLOUDS) { plus = Random.Range(0,10); timeToNextTubulence = Random.Range(3, 15); }
+		else if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_RAINING) { plus = Random.Range(0,20); timeToNextTubulence = Random.Range(2, 5); }
+		else if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_THUNDER_STORM) { plus = Random.Range(0,40); timeToNextTubulence = Random.Range(1, 3); }
+		
+		// The shake ramps up with airspeed until initAtKnots, then stays full.
+		float fator = (aircraft.GetAirspeedKnots())/initAtKnots;
+		fator = (fator>1)?1:fator;
+		
+		// Clamped to 1..2, reaching 2 at 1000, and cut to 0.1 above 4000.
+		float altFator = aircraft.GetAltitude()/500f;
+		
+		altFator = (altFator<1)?1:altFator;
+		altFator = (altFator>2)?2:altFator;
+		
+		// if altitude greather
+		altFator = (aircraft.GetAltitude()>4000)?0.1f:altFator;
+
+		plus = ((plus/10f)*fator*power)*altFator;
+
+		bool sig = Random.Range(0,100)%2 == 0;
+		
+		float y = (sig?-1:1) * plus;
+		
+		transform.localPosition = new Vector3(y , transform.localPosition.y + y, transform.localPosition.z);
+		
+		Invoke("turbulence",timeToNextTubulence);
+		// The offset is undone after 0.2 s, which makes a short jolt.
+		Invoke("adjust",0.2f);
+	}
+	
+	void adjust(){
+		transform.localPosition = firstPosition;
+	}
+}

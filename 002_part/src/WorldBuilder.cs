@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class WBInstantiate : MonoBehaviour
+{
+    public List<GameObject> instantiateList;
+
+    //water mask
+    public Material waterMaterial;
+
+    private TGGameCamera gamecam;
+
+    private void Start()
+    {
+        instantiateList = new List<GameObject>();
+    }
+
+    private void LateUpdate()
+    {
+        if (instantiateList.Count > 0)
+        {
+            // Taken from the end, so pieces load newest first, one per LateUpdate.
+            GameObject go = instantiateList[instantiateList.Count - 1];
+
+            if (go != null)
+            {
+                GameObject inst = Instantiate(Resources.Load(go.name, typeof(GameObject))) as GameObject;
+                inst.transform.SetParent(go.transform, true);
+                // The prefab and the material share the placeholder's name. Without a matching
+                // material the water material is used.
+                Material mat = Resources.Load(go.name, typeof(Material)) as Material;
+                if (mat == null) mat = waterMaterial;
+                inst.GetComponent<MeshRenderer>().sharedMaterial = mat;
+            }
+
+            // Removed even when the placeholder was destroyed, so the queue keeps draining.
+            instantiateList.Remove(go);
+            if (gamecam == null)
+                gamecam = FindObjectOfType<TGGameCamera>();
+        }
+        // Grows by 100 per frame up to 20000. From 1000 that takes 190 frames.
+        if (gamecam != null && gamecam.gameCamera.farClipPlane < 20000)
+            gamecam.gameCamera.farClipPlane = Mathf.Clamp(gamecam.gameCamera.farClipPlane + 100, 100, 20000);
+    }
+
+    public GameObject InstantiateNewTerrain(Transform transform, string _name)
+    {
+        GameObject go = new GameObject();
+
+        go.name = _name;
+        go.transform.SetParent(transform, true);
+        instantiateList.Add(go);
+
+        return go;
+    }
+}
+
+public class WBTriggerInstantiate : MonoBehaviour
+{
+    public GameObject instance;
+
+    public WBInstantiate wbInstantiate;
+}
