@@ -15,6 +15,7 @@ public class AircraftInfo : MonoBehaviour {
 	public AircraftType aircraftType;
 
 	public enum AircraftGroup {Small=0, Comercial=1, Cargo=2, Jet=3};
+	public const int AIRCRAFT_GROUP_SMALL = 0, AIRCRAFT_GROUP_COMERCIAL = 1, AIRCRAFT_GROUP_CARGO = 2, AIRCRAFT_GROUP_JET = 3;
 	public AircraftGroup aircraftGroup;
 
 	public int price = 0;

@@ -4,6 +4,7 @@ public class Airport : MonoBehaviour {
 	
 
 	public enum airportSize {aeroclube, aeroporto, aeroportoInternacional};
+	public const int AIRPORT_MEDIO = 1, AIRPORT_GRANDE = 2;
 	public airportSize porte;
 
 	public string _name = string.Empty;

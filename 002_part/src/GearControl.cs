@@ -38,6 +38,8 @@ public class GearControl : MonoBehaviour {
 		{
 			gearDown = !gearDown;
 			changeState = false;
+			if(ReplayManager.sharedInstance() != null)
+				ReplayManager.sharedInstance().landingGear = 1;
 
 			if(gearDown){
 				animation["Gear"].normalizedTime = !invert ? 1f : 0;

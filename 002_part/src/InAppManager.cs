@@ -51,7 +51,7 @@ public class InAppManager: MonoBehaviour {
 		} else if (promoIndex % 3 == 1 && PlayerPrefs.GetInt(UnibillController.OWN_COMERCIAL_PACK) == 0) {
 			//Se ofrece la comercial si no lo tiene
 			Unibiller.initiatePurchase (Unibiller.AllPurchasableItems[UnibillController.IAP_PROMO_COMERCIAL_AIRPLANE].Id, String.Empty);
-		} else if (promoIndex % 3 == 2 && PlayerPrefs.GetInt("OWN" + MainMenuController.PREFAB_NAME_BOEING_747)  == 0) {
+		} else if (promoIndex % 3 == 2 && PlayerPrefs.GetInt("OWN" + InAppManager.PREFAB_NAME_BOEING_747)  == 0) {
 			//Se ofrece el 747 si no lo tiene
 			Unibiller.initiatePurchase (Unibiller.AllPurchasableItems[UnibillController.IAP_PROMO_B747].Id, String.Empty);
 		}

@@ -79,6 +79,8 @@ public class MissionCreator : MonoBehaviour {
 				Application.LoadLevel("Loading");
 			}
 		}
+		else
+			ReplayManager.sharedInstance().setAction(ReplayManager.Action.record);
 	}
 	
 	private void loadRandom(){

@@ -306,6 +306,8 @@ public class MissionGenerator : MonoBehaviour
 					sortedCount++;
 				}
 			}
+			// Written in the mission file's format, so it can replace missionJSON.
+			System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "missions.json.txt"), jsonMaster.ToString());
 		}
 	}
 

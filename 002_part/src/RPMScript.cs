@@ -33,6 +33,7 @@ public class RPMScript : MonoBehaviour
 			newRotation.x = startRotation.x;
 			newRotation.y = startRotation.y + (anguloParaAdicionar/1.8f);
 			newRotation.z = startRotation.z;
+			transform.localEulerAngles = newRotation;
 		}
     }
 }

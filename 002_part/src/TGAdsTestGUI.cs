@@ -34,7 +34,7 @@ public class TGAdsTestGUI : MonoBehaviour
 		
 		if (GUILayout.Button(TGMediation.isReadyRewarded() ? "[TGMEDIATION] - REWARDED" : "[TGMEDIATION] - Waiting...", GUILayout.Height(buttonHeight * 3)))
         {
-			TGMediation.ShowBanner(false);
+			TGMediation.ShowRewarded();
 		}
 		
 		if (GUILayout.Button(TGMediation.isReadyBanner() ? "[TGMEDIATION] - BANNER" : "[TGMEDIATION] - Waiting...", GUILayout.Height(buttonHeight * 3)))

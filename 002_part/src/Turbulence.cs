@@ -13,10 +13,11 @@ public class Turbulence : MonoBehaviour {
 	void Start () {
 		aircraft = GameObject.FindObjectOfType<Aircraft>();
 		firstPosition = transform.localPosition;
+		Invoke("turbulence",1f);
 	}
 	
 	/// <summary>
-	/// Reschedules itself through Invoke, so each call keeps the shakes going.
+	/// Start makes the first call 1 s in; each call then reschedules the next through Invoke.
 	/// </summary>
 	void turbulence(){
 		

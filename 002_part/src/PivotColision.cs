@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks one trigger tile of the building grid that MeshCreator lays out.
+/// </summary>
+public class PivotColision : MonoBehaviour {
+}

@@ -1,0 +1,290 @@
+// The scenes and aircraft prefabs of the game, built in code (the sources came without them): each
+// scene has only the objects, components and inspector fields that its scripts read; art is blank.
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		UnityHost.RegisterScene("Splash", () => Obj<SplashController>("Splash"));
+		UnityHost.RegisterScene("Loading", Loading);
+		UnityHost.RegisterScene("MainMenu", MainMenu);
+		UnityHost.RegisterScene("Tutorial", Tutorial);
+		UnityHost.RegisterScene("GameScene", GameScene);
+		UnityHost.RegisterScene("LoginScene", LoginScene);
+		string[] prefabs = typeof(InAppManager).GetFields().Where(f => f.Name.StartsWith("PREFAB_NAME_")).Select(f => (string)f.GetValue(null)).ToArray();
+		for (int i = 0; i < prefabs.Length; i++)
+		{
+			string name = prefabs[i];
+			int index = i;
+			UnityHost.RegisterPrefab("Aircraft/" + name, () => AircraftPrefab(name, index));
+		}
+		// The scenery that LoadingManager loads for an airport, and the airport lights: blank art.
+		foreach (string airport in new[] { "Bayport", "Lakeside", "Northfield" })
+			foreach (string art in new[] { "Texture/Texture_", "Runway/Runway_", "Buildings/Buildings_" })
+				UnityHost.RegisterPrefab(art + airport, () => new GameObject());
+		UnityHost.RegisterPrefab("AIRPORTS_LIGHTS", () => new GameObject());
+	}
+
+	static GameObject Obj(string name, Transform parent = null, bool active = true)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		go.SetActive(active);
+		return go;
+	}
+
+	static T Obj<T>(string name, Transform parent = null) where T : Component
+	{
+		return Obj(name, parent).AddComponent<T>();
+	}
+
+	// An NGUI button whose click runs target.handler, as a scene wires it; named after the handler
+	// ("onButtonFlyNowClicked": "ButtonFlyNow") unless a name is given.
+	static UIButton Button(MonoBehaviour target, string handler, Transform parent, string name = null)
+	{
+		UIButton button = Obj<UIButton>(name ?? (handler.StartsWith("on") ? handler.Substring(2) : handler).Replace("Clicked", ""), parent);
+		EventDelegate.Add(button.onClick, (EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), target, handler));
+		return button;
+	}
+
+	static Camera MainCamera()
+	{
+		Camera camera = Obj<Camera>("Main Camera");
+		camera.gameObject.tag = "MainCamera";
+		return camera;
+	}
+
+	static void Loading()
+	{
+		LoadingScene loading = Obj<LoadingScene>("Loading");
+		loading.completion = Obj<TextMesh>("Completion", loading.transform);
+		loading.completionBar = Obj("CompletionBar", loading.transform);
+		loading.ajaxLoading = Obj("AjaxLoading", loading.transform).transform;
+	}
+
+	static void MainMenu()
+	{
+		MainCamera();
+		Obj<MissionGenerator>("MissionGenerator").missionJSON = Resources.Load<TextAsset>("missions.json");
+		// The store and ads objects keep themselves across scenes (DontDestroyOnLoad): made on the
+		// first visit only.
+		if (GameObject.Find("Unibill") == null)
+		{
+			GameObject unibill = Obj("Unibill");
+			unibill.AddComponent<UnibillController>();
+			unibill.AddComponent<InAppManager>();
+			unibill.AddComponent<AircraftPurchaseController>();
+			unibill.AddComponent<TGMediation>();
+		}
+		Camera ui = Obj<Camera>("UI Camera"), purchase = Obj<Camera>("PurchaseCamera");
+		Transform root = ui.transform;
+		MainMenuController menu = Obj<MainMenuController>("MainMenu", root);
+		menu.uiRootCamera = ui;
+		menu.PurchaseCamera = purchase;
+		menu.spriteFuelIndicator = Obj<UISprite>("SpriteFuelIndicator", root);
+		menu.labelAvailableMoney = Obj<UILabel>("LabelAvailableMoney", root);
+		menu.labelMissionCount = Obj<UILabel>("LabelMissionCount", root);
+		menu.labelMissionDescription = Obj<UILabel>("LabelMissionDescription", root);
+		menu.labelPlaneName = Obj<UILabel>("LabelPlaneName", root);
+		menu.spriteMissionCompleted = Obj<UISprite>("SpriteMissionCompleted", root);
+		menu.spritePreview = Obj<UISprite>("SpritePreview", root);
+		menu.spriteLockedMission = Obj<UISprite>("SpriteLockedMission", root);
+		menu.buttonChangeWeather = Button(menu, "onButtonChangeWeatherClicked", root);
+		menu.buttonChangeWeather.gameObject.AddComponent<UISprite>();
+		menu.buttonPreviousMission = Button(menu, "onButtonPreviousClicked", root);
+		menu.buttonNextMission = Button(menu, "onButtonNextClicked", root);
+		menu.buttonFlyNow = Button(menu, "onButtonFlyNowClicked", root);
+		menu.buttonBuyNow = Button(menu, "onButtonBuyNowClicked", root);
+		Obj<UILabel>(MainMenuController.LABEL_PRICE, menu.buttonBuyNow.transform);
+		menu.buttonQuitGame = Button(menu, "onButtonQuitClicked", root);
+		menu.buttonMoreGas = Button(menu, "onButtonMoreGasClicked", root);
+		menu.buttonRestore = Button(menu, "onButtonRestoreClicked", root);
+		menu.buttonViewReplay = Button(menu, "onButtonViewReplayClicked", root);
+
+		// The grid: 7 fixed slots (slot 1 removes the ads, 2-5 buy the packs, 6 buys all), then 17
+		// aircraft slots; the slot of aircraft i runs onScrollButton<i>Clicked (aircraft 0: 16, 16: 17).
+		string[] slotHandlers = { null, "onButtonRemoveAdsClicked", "onBuyPack01Clicked", "onBuyPack02Clicked", "onBuyPack03Clicked", "onBuyPack04Clicked", "onButtonBuyAllClicked" };
+		GameObject grid = Obj("Grid", root);
+		menu.grid = grid.AddComponent<UIGrid>();
+		Transform[] slots = new Transform[7 + 17];
+		for (int i = 0; i < slots.Length; i++)
+		{
+			int aircraft = i - 7;
+			string handler = i < 7 ? slotHandlers[i] : "onScrollButton" + (aircraft == 0 ? 16 : aircraft == 16 ? 17 : aircraft).ToString("00") + "Clicked";
+			slots[i] = handler == null ? Obj("Slot", grid.transform).transform : Button(menu, handler, grid.transform).transform;
+			Obj<UISprite>(MainMenuController.OWN_AIRCRAFT, slots[i]);
+			if (i >= 7)
+			{
+				slots[i].gameObject.AddComponent<UISprite>();
+				Obj<UISprite>(MainMenuController.SELECTION, slots[i]);
+			}
+		}
+		grid.AddComponent<ChildrenList>().listOfTransform = slots;
+		menu.buttonRemoveADs = slots[1].GetComponent<UIButton>();
+
+		PlaneTween tween = Obj<PlaneTween>("PlaneTween");
+		menu.planeTween = tween;
+		Transform[] points = new Transform[4];
+		for (int i = 0; i < points.Length; i++)
+		{
+			points[i] = Obj("Ponto" + i, tween.transform).transform;
+			points[i].position = new Vector3(-30 + 20 * i, 5, 60);
+		}
+		tween.ponto0 = points[0];
+		tween.ponto1 = points[1];
+		tween.ponto2 = points[2];
+		tween.ponto3 = points[3];
+
+		OfferController offer = Obj<OfferController>("PanelOffer", root);
+		offer.offerPanel = menu.panelOffer = offer.gameObject;
+		offer.listOfBanners = new GameObject[0];
+		Button(offer, "WhatchVideo", offer.transform, "OfferWatchVideo");
+		Button(offer, "OnButtonBuyNowClicked", offer.transform, "OfferBuyNow");
+		Button(offer, "OnCloseButtonClicked", offer.transform, "OfferClose");
+		offer.gameObject.SetActive(false);
+
+		MoneyPurchase money = Obj<MoneyPurchase>("PopUpBuyMoreMoney", root);
+		foreach (string handler in new[] { "onButton5000Clicked", "onButton12000Clicked", "onButton25000Clicked", "onButton65000Clicked", "onButton140000Clicked", "onButtonGasClicked" })
+			Button(money, handler, money.transform);
+		PopUpBuyMoreMoneyController moneyPopUp = menu.gameObject.AddComponent<PopUpBuyMoreMoneyController>();
+		moneyPopUp.popUpBuyMoreMoney = money.gameObject;
+		moneyPopUp.buttonClose = Button(moneyPopUp, "onButtonClosePopUpClicked", money.transform, "ButtonCloseMoney").gameObject;
+		PopUpBuyPackController packPopUp = menu.gameObject.AddComponent<PopUpBuyPackController>();
+		packPopUp.labelPackPrice = Obj<UILabel>("LabelPackPrice", root);
+		Button(packPopUp, "onButtonClosePopUpClicked", root, "ButtonClosePack");
+
+		ReLoginScreen relogin = purchase.gameObject.AddComponent<ReLoginScreen>();
+		relogin.uiRootCamera = ui;
+		relogin.myCamera = purchase;
+		Button(relogin, "ReLoginClicked", purchase.transform);
+		Button(relogin, "ClosePurchaseScreen", purchase.transform);
+	}
+
+	// The mission file's airports (positions from its distances) under the object of the flight's
+	// script, with the mission generator and the scenery loader.
+	static void Airports(GameObject host)
+	{
+		host.AddComponent<MissionGenerator>().missionJSON = Resources.Load<TextAsset>("missions.json");
+		LoadingManager loading = host.AddComponent<LoadingManager>();
+		loading.pivotTerrenoParent = Obj("Terrain", host.transform);
+		loading.runways = loading.buildinsCenario = loading.lateLoad = new GameObject[0];
+		AddAirport(host.transform, "Bayport", new Vector3(0, 0, 0), "09-27", "04-22");
+		AddAirport(host.transform, "Lakeside", new Vector3(15000, 0, 0), "13-31");
+		AddAirport(host.transform, "Northfield", new Vector3(0, 0, 20000), "18-36");
+	}
+
+	// Each runway end is a Waypoint named as the runway ("09"): its threshold, heading that way.
+	static void AddAirport(Transform parent, string name, Vector3 position, params string[] runways)
+	{
+		Airport airport = Obj<Airport>(name, parent);
+		airport.transform.position = position;
+		airport.runways = runways.Select(r => new Runway { top = r.Substring(0, 2), down = r.Substring(3) }).ToArray();
+		foreach (string end in string.Join("-", runways).Split('-'))
+		{
+			GameObject waypoint = Obj(end, airport.transform);
+			waypoint.AddComponent<MeshRenderer>();
+			waypoint.AddComponent<Waypoint>();
+			waypoint.transform.rotation = Quaternion.Euler(0, int.Parse(end) * 10, 0);
+			waypoint.transform.position = position - waypoint.transform.forward * 1000;
+		}
+		// The ground that a landing's downward line meets (layer 11).
+		BoxCollider ground = Obj<BoxCollider>("Runway_" + name, airport.transform);
+		ground.gameObject.layer = 11;
+		ground.size = new Vector3(3000, 1, 3000);
+		ground.transform.localPosition = new Vector3(0, -0.5f, 0);
+	}
+
+	static void Tutorial()
+	{
+		MainCamera();
+		MissionTutorial tutorial = Obj<MissionTutorial>("MissionTutorial");
+		Airports(tutorial.gameObject);
+		Transform ui = Obj("UI Root").transform;
+		tutorial.sptThrottle = Obj<UISprite>("SpriteThrottle", ui);
+		tutorial.sptThrottle.height = 150;
+		tutorial.sptHand = Obj<UISprite>("SpriteHand", ui);
+		tutorial.sptDevice = Obj<UISprite>("SpriteDevice", ui);
+		tutorial.background = Obj<UISprite>("Background", ui);
+		tutorial.lblWelcome = Obj<UILabel>("LabelWelcome", ui);
+		tutorial.lblTitle = Obj<UILabel>("LabelTitle", ui);
+		tutorial.lblDescription = Obj<UILabel>("LabelDescription", ui);
+		tutorial.lblNiceJob = Obj<UILabel>("LabelNiceJob", ui);
+		tutorial.ArrowDown = Obj("ArrowDown", ui, false);
+		tutorial.ArrowUp = Obj("ArrowUp", ui, false);
+		tutorial.ArrowLeft = Obj("ArrowLeft", ui, false);
+		tutorial.ArrowRight = Obj("ArrowRight", ui, false);
+		tutorial.lstInactives = new GameObject[0];
+	}
+
+	static void GameScene()
+	{
+		MainCamera();
+		MissionCreator creator = Obj<MissionCreator>("MissionCreator");
+		creator.MethereologyStatus = MissionCreator.Methereology.notset;
+		creator.missionCompletedText = Obj("MissionCompleted", null, false);
+		creator.missionCompletedText.AddComponent<TextMesh>();
+		Airports(creator.gameObject);
+		Obj("Instruments");
+		Obj("Controls");
+
+		// The replay screen: its camera (off until a replay shows) with the label and the 3D buttons.
+		ReplayManager replay = Obj<ReplayManager>("ReplayManager");
+		Camera camera = Obj<Camera>("ReplayCamera", replay.transform);
+		replay.currentCamera = camera;
+		replay.labelReplay = Obj<TextMesh>("LabelReplay", camera.transform);
+		replay.buttonsController = camera.gameObject.AddComponent<ButtonsController>();
+		replay.buttonsController.currentCamera = camera;
+		replay.buttonsController.enabled = false;
+		string[] handlers = { "onButtonPlayClicked", "onButtonPauseClicked", "onButtonSpeedClicked", "onButtonMainMenuClicked" };
+		replay.buttonsController.listOfButtons = handlers.Select((handler, i) =>
+		{
+			global::Button button = Obj<global::Button>(handler.Substring(2).Replace("Clicked", ""), camera.transform);
+			button.target = replay.gameObject;
+			button.targetFunction = handler;
+			button.gameObject.AddComponent<BoxCollider>();
+			button.transform.localPosition = new Vector3(-3 + 2 * i, -2, 5);
+			return button;
+		}).ToArray();
+		replay.buttonPlay = replay.buttonsController.listOfButtons[0].transform;
+		replay.buttonPause = replay.buttonsController.listOfButtons[1].transform;
+		replay.buttonSpeed = replay.buttonsController.listOfButtons[2].transform;
+		camera.gameObject.SetActive(false);
+	}
+
+	static void LoginScene()
+	{
+		Login login = Obj<Login>("Login");
+		foreach (string handler in new[] { "CloseApplication", "GoToNewUser", "GoToForgot" })
+			Button(login, handler, login.transform);
+	}
+
+	// An aircraft: the flight components on the root, the "Model" (with its shadow, and a propeller
+	// on the propeller aircraft) that the menu shows, an engine, the centre of gravity and the wheels.
+	static GameObject AircraftPrefab(string name, int index)
+	{
+		GameObject root = Obj(name);
+		root.transform.position = new Vector3(0, 1, 0);
+		root.AddComponent<Rigidbody>().mass = 1000;
+		root.AddComponent<Aircraft>();
+		root.AddComponent<AircraftInfo>().indice = index;
+		ExplosionManager explosion = root.AddComponent<ExplosionManager>();
+		explosion.explosion = Resources.Load<GameObject>("Explosion");
+		explosion.flame = Resources.Load<GameObject>("Flame");
+		explosion.flame.tag = "Flames";
+		Obj<CenterOfGravity>("CenterOfGravity", root.transform);
+		Obj<WheelCollider>("Wheel", Obj("Wheels", root.transform).transform);
+		Transform model = Obj("Model", root.transform).transform;
+		Obj<MeshRenderer>("Shadow", model).gameObject.AddComponent<ShadowManager>();
+		if (name.StartsWith("Cessna") || name.StartsWith("Beech") || name.StartsWith("Antonov"))
+		{
+			PropelerController propeller = Obj<PropelerController>("Propeller", model);
+			propeller.propeler = new Material((Shader)null);
+			propeller.propelerFast = new Material((Shader)null);
+		}
+		Obj<Engine>("Engine", root.transform).EngineRunClip = new AudioClip();
+		return root;
+	}
+}

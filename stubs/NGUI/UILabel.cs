@@ -1,0 +1,5 @@
+// Stand-in for NGUI's UILabel (headless): a widget that holds the text it shows.
+public class UILabel : UIWidget
+{
+	public string text { get; set; } = "";
+}
