@@ -6,6 +6,14 @@ using UnityEngine;
 
 public static class Scenes
 {
+	// The airports of the mission file, placed as its distances say, with their runways ("top-down").
+	static readonly (string Name, Vector3 Position, string[] Runways)[] airports =
+	{
+		("Bayport", new Vector3(0, 0, 0), new[] { "09-27", "04-22" }),
+		("Lakeside", new Vector3(15000, 0, 0), new[] { "13-31" }),
+		("Northfield", new Vector3(0, 0, 20000), new[] { "18-36" }),
+	};
+
 	public static void Register()
 	{
 		UnityHost.RegisterScene("Splash", () => Obj<SplashController>("Splash"));
@@ -22,9 +30,9 @@ public static class Scenes
 			UnityHost.RegisterPrefab("Aircraft/" + name, () => AircraftPrefab(name, index));
 		}
 		// The scenery that LoadingManager loads for an airport, and the airport lights: blank art.
-		foreach (string airport in new[] { "Bayport", "Lakeside", "Northfield" })
+		foreach (var airport in airports)
 			foreach (string art in new[] { "Texture/Texture_", "Runway/Runway_", "Buildings/Buildings_" })
-				UnityHost.RegisterPrefab(art + airport, () => new GameObject());
+				UnityHost.RegisterPrefab(art + airport.Name, () => new GameObject());
 		UnityHost.RegisterPrefab("AIRPORTS_LIGHTS", () => new GameObject());
 	}
 
@@ -50,11 +58,9 @@ public static class Scenes
 		return button;
 	}
 
-	static Camera MainCamera()
+	static void MainCamera()
 	{
-		Camera camera = Obj<Camera>("Main Camera");
-		camera.gameObject.tag = "MainCamera";
-		return camera;
+		Obj("Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
 	}
 
 	static void Loading()
@@ -67,7 +73,6 @@ public static class Scenes
 
 	static void MainMenu()
 	{
-		MainCamera();
 		Obj<MissionGenerator>("MissionGenerator").missionJSON = Resources.Load<TextAsset>("missions.json");
 		// The store and ads objects keep themselves across scenes (DontDestroyOnLoad): made on the
 		// first visit only.
@@ -163,38 +168,34 @@ public static class Scenes
 		Button(relogin, "ClosePurchaseScreen", purchase.transform);
 	}
 
-	// The mission file's airports (positions from its distances) under the object of the flight's
-	// script, with the mission generator and the scenery loader.
+	// The airports under the object of the flight's script, with the mission generator and the
+	// scenery loader.
 	static void Airports(GameObject host)
 	{
 		host.AddComponent<MissionGenerator>().missionJSON = Resources.Load<TextAsset>("missions.json");
 		LoadingManager loading = host.AddComponent<LoadingManager>();
 		loading.pivotTerrenoParent = Obj("Terrain", host.transform);
 		loading.runways = loading.buildinsCenario = loading.lateLoad = new GameObject[0];
-		AddAirport(host.transform, "Bayport", new Vector3(0, 0, 0), "09-27", "04-22");
-		AddAirport(host.transform, "Lakeside", new Vector3(15000, 0, 0), "13-31");
-		AddAirport(host.transform, "Northfield", new Vector3(0, 0, 20000), "18-36");
-	}
-
-	// Each runway end is a Waypoint named as the runway ("09"): its threshold, heading that way.
-	static void AddAirport(Transform parent, string name, Vector3 position, params string[] runways)
-	{
-		Airport airport = Obj<Airport>(name, parent);
-		airport.transform.position = position;
-		airport.runways = runways.Select(r => new Runway { top = r.Substring(0, 2), down = r.Substring(3) }).ToArray();
-		foreach (string end in string.Join("-", runways).Split('-'))
+		foreach (var (name, position, runways) in airports)
 		{
-			GameObject waypoint = Obj(end, airport.transform);
-			waypoint.AddComponent<MeshRenderer>();
-			waypoint.AddComponent<Waypoint>();
-			waypoint.transform.rotation = Quaternion.Euler(0, int.Parse(end) * 10, 0);
-			waypoint.transform.position = position - waypoint.transform.forward * 1000;
+			Airport airport = Obj<Airport>(name, host.transform);
+			airport.transform.position = position;
+			airport.runways = runways.Select(r => new Runway { top = r.Substring(0, 2), down = r.Substring(3) }).ToArray();
+			// Each runway end is a Waypoint named as the runway ("09"): its threshold, heading that way.
+			foreach (string end in string.Join("-", runways).Split('-'))
+			{
+				GameObject waypoint = Obj(end, airport.transform);
+				waypoint.AddComponent<MeshRenderer>();
+				waypoint.AddComponent<Waypoint>();
+				waypoint.transform.rotation = Quaternion.Euler(0, int.Parse(end) * 10, 0);
+				waypoint.transform.position = position - waypoint.transform.forward * 1000;
+			}
+			// The ground that a landing's downward line meets (layer 11).
+			BoxCollider ground = Obj<BoxCollider>("Runway", airport.transform);
+			ground.gameObject.layer = 11;
+			ground.size = new Vector3(3000, 1, 3000);
+			ground.transform.localPosition = new Vector3(0, -0.5f, 0);
 		}
-		// The ground that a landing's downward line meets (layer 11).
-		BoxCollider ground = Obj<BoxCollider>("Runway_" + name, airport.transform);
-		ground.gameObject.layer = 11;
-		ground.size = new Vector3(3000, 1, 3000);
-		ground.transform.localPosition = new Vector3(0, -0.5f, 0);
 	}
 
 	static void Tutorial()
@@ -266,7 +267,6 @@ public static class Scenes
 	static GameObject AircraftPrefab(string name, int index)
 	{
 		GameObject root = Obj(name);
-		root.transform.position = new Vector3(0, 1, 0);
 		root.AddComponent<Rigidbody>().mass = 1000;
 		root.AddComponent<Aircraft>();
 		root.AddComponent<AircraftInfo>().indice = index;
@@ -285,6 +285,7 @@ public static class Scenes
 			propeller.propelerFast = new Material((Shader)null);
 		}
 		Obj<Engine>("Engine", root.transform).EngineRunClip = new AudioClip();
+		root.transform.position = new Vector3(0, 1, 0);
 		return root;
 	}
 }

@@ -36,6 +36,7 @@ namespace UnityEngine
             dataPath = path ?? (string.IsNullOrEmpty(setting)
                 ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "flightsim-standin")
                 : setting);
+            Directory.CreateDirectory(dataPath);   // the device's data folder always exists
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (headless): the script attributes, ScriptableObject, and the
-// UnityEngine.UI namespace (imported, nothing used from it).
+// UnityEngine.UI, UnityEngine.SceneManagement and TMPro namespaces (imported, nothing used from them).
 using System;
 
 namespace UnityEngine
@@ -33,5 +33,15 @@ namespace UnityEngine
 namespace UnityEngine.UI
 {
     // A type so that the namespace exists in the compiled stand-in.
+    internal static class Placeholder { }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    internal static class Placeholder { }
+}
+
+namespace TMPro
+{
     internal static class Placeholder { }
 }
