@@ -1,0 +1,23 @@
+using UnityEngine;
+using Xunit;
+
+public class SplashTests : GameTest
+{
+	[Fact]
+	public void FirstLaunchGrantsPointsAndGasOnceAndGoesToTheTutorialThenTheMenu()
+	{
+		Load("Splash");
+		UnityHost.RunSeconds(1.1f);
+		Assert.Equal(500m, Unibiller.GetCurrencyBalance("F.S. Points"));
+		Assert.Equal(10m, Unibiller.GetCurrencyBalance("Gas"));
+		UnityHost.RunFrames(10);
+		Assert.Equal("Tutorial", UnityHost.LoadedLevel);
+
+		Unibiller.DebitBalance("Gas", 4);
+		Load("Splash");
+		UnityHost.RunSeconds(1.1f);
+		Assert.Equal(6m, Unibiller.GetCurrencyBalance("Gas"));
+		UnityHost.RunFrames(10);
+		Assert.Equal("MainMenu", UnityHost.LoadedLevel);
+	}
+}
