@@ -18,87 +18,77 @@ public class HeyzapAds {
 public class HZVideoAd {
 	public delegate void AdDisplayListener(string state, string tag);
 
-	static AdDisplayListener listener;
-	static readonly HashSet<string> available = new HashSet<string>();
+	static readonly HZAdSlot slot = new HZAdSlot("video", false);
 
 	public static void setDisplayListener(AdDisplayListener displayListener) {
-		Debug.Log("HeyZap video setDisplayListener");
-		listener = displayListener;
+		slot.SetListener(displayListener == null ? null : new System.Action<string, string>(displayListener));
 	}
 
-	public static void fetch(string tag) {
-		Debug.Log("HeyZap video fetch: " + tag);
-		available.Add(tag);
-		Report("available", tag);
-	}
+	public static void fetch(string tag) { slot.Fetch(tag); }
 
-	public static void show(string tag) {
-		Debug.Log("HeyZap video show: " + tag);
-		if (!available.Remove(tag)) { Report("failed", tag); return; }
-		Report("show", tag);
-		Report("hide", tag);
-	}
-
-	static void Report(string state, string tag) {
-		if (listener != null) listener(state, tag);
-	}
+	public static void show(string tag) { slot.Show(tag); }
 }
 
 public class HZInterstitialAd {
 	public delegate void AdDisplayListener(string state, string tag);
 
-	static AdDisplayListener listener;
-	static readonly HashSet<string> available = new HashSet<string>();
+	static readonly HZAdSlot slot = new HZAdSlot("interstitial", false);
 
 	public static void setDisplayListener(AdDisplayListener displayListener) {
-		Debug.Log("HeyZap interstitial setDisplayListener");
-		listener = displayListener;
+		slot.SetListener(displayListener == null ? null : new System.Action<string, string>(displayListener));
 	}
 
-	public static void fetch(string tag) {
-		Debug.Log("HeyZap interstitial fetch: " + tag);
-		available.Add(tag);
-		Report("available", tag);
-	}
+	public static void fetch(string tag) { slot.Fetch(tag); }
 
-	public static void show(string tag) {
-		Debug.Log("HeyZap interstitial show: " + tag);
-		if (!available.Remove(tag)) { Report("failed", tag); return; }
-		Report("show", tag);
-		Report("hide", tag);
-	}
-
-	static void Report(string state, string tag) {
-		if (listener != null) listener(state, tag);
-	}
+	public static void show(string tag) { slot.Show(tag); }
 }
 
 public class HZIncentivizedAd {
 	public delegate void AdDisplayListener(string state, string tag);
 
-	static AdDisplayListener listener;
-	static readonly HashSet<string> available = new HashSet<string>();
+	static readonly HZAdSlot slot = new HZAdSlot("incentivized", true);
 
 	public static void setDisplayListener(AdDisplayListener displayListener) {
-		Debug.Log("HeyZap incentivized setDisplayListener");
+		slot.SetListener(displayListener == null ? null : new System.Action<string, string>(displayListener));
+	}
+
+	public static void fetch(string tag) { slot.Fetch(tag); }
+
+	public static void show(string tag) { slot.Show(tag); }
+}
+
+// The state that the three ad classes share: the listener and the tags fetched and not yet shown.
+class HZAdSlot {
+	readonly string kind;
+	readonly bool rewarded;
+	System.Action<string, string> listener;
+	readonly HashSet<string> available = new HashSet<string>();
+
+	public HZAdSlot(string kind, bool rewarded) {
+		this.kind = kind;
+		this.rewarded = rewarded;
+	}
+
+	public void SetListener(System.Action<string, string> displayListener) {
+		Debug.Log("HeyZap " + kind + " setDisplayListener");
 		listener = displayListener;
 	}
 
-	public static void fetch(string tag) {
-		Debug.Log("HeyZap incentivized fetch: " + tag);
+	public void Fetch(string tag) {
+		Debug.Log("HeyZap " + kind + " fetch: " + tag);
 		available.Add(tag);
 		Report("available", tag);
 	}
 
-	public static void show(string tag) {
-		Debug.Log("HeyZap incentivized show: " + tag);
+	public void Show(string tag) {
+		Debug.Log("HeyZap " + kind + " show: " + tag);
 		if (!available.Remove(tag)) { Report("failed", tag); return; }
 		Report("show", tag);
-		Report("incentivized_result_complete", tag);
+		if (rewarded) Report("incentivized_result_complete", tag);
 		Report("hide", tag);
 	}
 
-	static void Report(string state, string tag) {
+	void Report(string state, string tag) {
 		if (listener != null) listener(state, tag);
 	}
 }
