@@ -142,6 +142,12 @@ public static class Scenes
 		tween.ponto1 = points[1];
 		tween.ponto2 = points[2];
 		tween.ponto3 = points[3];
+		// The camera that shows the model in a window, and the 747 livery switch (a flag button).
+		Obj<Camera>("PreviewCamera").gameObject.AddComponent<CameraResize>();
+		ChangeBoeing747Texture livery = Obj<UISprite>("ButtonLivery", root).gameObject.AddComponent<ChangeBoeing747Texture>();
+		livery.materialBoeing = new Material[0];
+		livery.label = Obj("LabelLivery", root);
+		EventDelegate.Add(livery.gameObject.AddComponent<UIButton>().onClick, livery.changeTexture);
 
 		OfferController offer = Obj<OfferController>("PanelOffer", root);
 		offer.offerPanel = menu.panelOffer = offer.gameObject;
@@ -262,14 +268,16 @@ public static class Scenes
 			Button(login, handler, login.transform);
 	}
 
-	// An aircraft: the flight components on the root, the "Model" (with its shadow, and a propeller
-	// on the propeller aircraft) that the menu shows, an engine, the centre of gravity and the wheels.
+	// An aircraft: the flight components (and its dents) on the root, the "Model" (its mesh, shadow and
+	// gear, and a propeller on the propeller aircraft) that the menu shows, an engine, the centre of
+	// gravity and the wheels.
 	static GameObject AircraftPrefab(string name, int index)
 	{
 		GameObject root = Obj(name);
 		root.AddComponent<Rigidbody>().mass = 1000;
 		root.AddComponent<Aircraft>();
 		root.AddComponent<AircraftInfo>().indice = index;
+		root.AddComponent<CarDamage>();
 		ExplosionManager explosion = root.AddComponent<ExplosionManager>();
 		explosion.explosion = Resources.Load<GameObject>("Explosion");
 		explosion.flame = Resources.Load<GameObject>("Flame");
@@ -277,7 +285,12 @@ public static class Scenes
 		Obj<CenterOfGravity>("CenterOfGravity", root.transform);
 		Obj<WheelCollider>("Wheel", Obj("Wheels", root.transform).transform);
 		Transform model = Obj("Model", root.transform).transform;
+		model.gameObject.AddComponent<MeshFilter>();
 		Obj<MeshRenderer>("Shadow", model).gameObject.AddComponent<ShadowManager>();
+		GameObject gear = Obj("Gear", model);
+		gear.AddComponent<Animation>();
+		gear.AddComponent<AudioSource>();
+		gear.AddComponent<GearControl>();
 		if (name.StartsWith("Cessna") || name.StartsWith("Beech") || name.StartsWith("Antonov"))
 		{
 			PropelerController propeller = Obj<PropelerController>("Propeller", model);
