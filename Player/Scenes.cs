@@ -195,6 +195,8 @@ public static class Scenes
 				waypoint.AddComponent<Waypoint>();
 				waypoint.transform.rotation = Quaternion.Euler(0, int.Parse(end) * 10, 0);
 				waypoint.transform.position = position - waypoint.transform.forward * 1000;
+				// Lying z up (x 270) as the marker models do: the approach route's frame.
+				waypoint.transform.Rotate(new Vector3(270, 0, 0));
 			}
 			// The ground that a landing's downward line meets (layer 11).
 			BoxCollider ground = Obj<BoxCollider>("Runway", airport.transform);

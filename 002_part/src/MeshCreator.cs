@@ -48,9 +48,8 @@ public class MeshCreator : MonoBehaviour
             go.layer = this.gameObject.layer;
             PivotColision pColider = go.AddComponent<PivotColision>();
             pZ += 2779.88f;
-            // Since 0 % 20 is 0, the column shift also runs on the first pass, right after zone 0
-            // is placed.
-            if (i % 20 == 0)
+            // After every 20 zones the next column starts.
+            if (i % 20 == 19)
             {
                 pX += 4211.8f;
                 pZ = 0;

@@ -216,7 +216,7 @@ namespace UnityEngine
             return f >= 360f ? 0f : f;
         }
 
-        static Quaternion Normalized(Quaternion q)
+        internal static Quaternion Normalized(Quaternion q)
         {
             float n = (float)Math.Sqrt(Dot(q, q));
             if (n < 1e-10f) return identity;

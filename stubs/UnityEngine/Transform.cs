@@ -16,8 +16,15 @@ namespace UnityEngine
 
         internal Transform() { }
 
+        // A rotation is kept a unit quaternion, as Unity does (a script may zero parts of one).
+        static Quaternion Unit(Quaternion q)
+        {
+            float n = Quaternion.Dot(q, q);
+            return n > 0.9999f && n < 1.0001f ? q : Quaternion.Normalized(q);
+        }
+
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = Unit(value); } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
         public Vector3 position
@@ -29,7 +36,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return m_Parent is null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-            set { m_LocalRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+            set { m_LocalRotation = Unit(m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value); }
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
