@@ -1,0 +1,70 @@
+using UnityEngine;
+using Xunit;
+using static UnityEngine.UnityHost;
+
+public class TutorialTests : GameTest
+{
+	[Fact]
+	public void TutorialStepsRunFromThrottleToLandingThenGoToTheMainMenu()
+	{
+		ThrottleController.actualThrottle = 0;
+		MissionGenerator.lstMissionPlanes = null;   // the file's order (the menu reorders it)
+		Load("Tutorial");
+		MissionTutorial tutorial = Find<MissionTutorial>();
+		Aircraft aircraft = Find<Aircraft>();
+		Assert.True((aircraft.transform.position - new Vector3(1000, 1, 0)).magnitude < 0.01f);   // Bayport, runway 27
+		Assert.True(MissionTutorial.isOnTutorial && JoystickController.blockFadeOut);
+		Assert.Equal(1, TimeOfTheDay.wheater);
+
+		RunSeconds(4.3f);
+		Assert.False(tutorial.lblWelcome.enabled);
+		Assert.Equal("Accelerate your Aircraft", tutorial.lblTitle.text);
+		ThrottleController.actualThrottle = 0.7f;   // only above 0.7 ends the step
+		RunSeconds(6);
+		Assert.True(tutorial.sptHand.gameObject.activeSelf);
+		ThrottleController.actualThrottle = 0.8f;
+		RunSeconds(5.1f);
+		Assert.Equal("Going up", tutorial.lblTitle.text);
+		Assert.True(tutorial.ArrowDown.activeSelf);
+		aircraft.transform.position += Vector3.up * 6;   // 19.7 ft: not yet
+		RunSeconds(1);
+		Assert.True(tutorial.ArrowDown.activeSelf);
+		aircraft.transform.position += Vector3.up;
+		RunSeconds(0.5f);
+		Assert.Equal("Great takeoff!", tutorial.lblNiceJob.text);
+		RunSeconds(5.1f);
+		Assert.Equal("To go right, tilt your device right.", tutorial.lblDescription.text);
+		Assert.True(tutorial.ArrowRight.activeSelf);
+		RunSeconds(5.6f);
+		Assert.Equal("To go left, tilt your device left.", tutorial.lblDescription.text);
+		Assert.True(tutorial.ArrowLeft.activeSelf);
+		RunSeconds(4.6f);
+		Assert.Equal("Nice controls!", tutorial.lblNiceJob.text);
+		RunSeconds(8.1f);
+		Assert.Equal("Going down and landing", tutorial.lblTitle.text);
+		Assert.True(tutorial.ArrowUp.activeSelf);
+		RunSeconds(9.6f);
+		Assert.Equal("Nice! Now, you are ready to flight!", tutorial.lblNiceJob.text);
+		RunSeconds(5.1f);
+		Assert.Equal("MainMenu", PlayerPrefs.GetString("TO_LOAD"));
+		Assert.False(MissionTutorial.isOnTutorial || JoystickController.blockFadeOut);
+		RunFrames(10);
+		Assert.Equal("MainMenu", LoadedLevel);
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
+	public void ACrashDuringTheTutorialEndsItInTheMainMenu()
+	{
+		Load("Tutorial");
+		Aircraft aircraft = Find<Aircraft>();
+		aircraft.transform.position += Vector3.up * 10;
+		RunSeconds(0.5f);
+		aircraft.gameObject.SendMessage("OnCollisionEnter", new Collision());   // no wheel on the ground
+		RunSeconds(10.2f);
+		Assert.Equal("MainMenu", PlayerPrefs.GetString("TO_LOAD"));
+		Assert.False(MissionTutorial.isOnTutorial);
+		RunFrames(10);
+		Assert.Equal("MainMenu", LoadedLevel);
+	}
+}
