@@ -18,7 +18,7 @@ public class AdsTests : GameTest
 		}
 	}
 
-	static string Logged(Action run)
+	new static string Logged(Action run)
 	{
 		TextWriter console = Console.Out;
 		Log log = new Log();

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -43,6 +44,23 @@ public abstract class GameTest : IDisposable
 		if (target == null) throw new InvalidOperationException("no object " + name);
 		target.SendMessage("OnClick");
 		UnityHost.Step();
+	}
+
+	// A text file as the inspector assigns one (the engine's TextAsset has no public constructor).
+	protected static TextAsset TextAssetOf(string text)
+	{
+		return (TextAsset)Activator.CreateInstance(typeof(TextAsset), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { text }, null);
+	}
+
+	// What the run printed (Debug.Log writes to standard output).
+	protected static string Logged(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
 	}
 
 	protected static T Find<T>() where T : UnityEngine.Object

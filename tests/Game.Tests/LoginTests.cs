@@ -82,7 +82,7 @@ public class LoginTests : GameTest
 		UnityHost.RunFrames(10);
 		Assert.Equal("LoginScene", UnityHost.LoadedLevel);
 
-		string log = ToolTests.Logged(() =>
+		string log = Logged(() =>
 		{
 			Click("GoToNewUser");
 			Click("GoToForgot");

@@ -257,7 +257,7 @@ public class MenuTests : GameTest
 			foreach (string text in new[] { "", "Plane: Cessna172" })
 			{
 				MissionGenerator.lstMissionPlanes = null;
-				new GameObject("MissionGenerator").AddComponent<MissionGenerator>().missionJSON = Text(text);
+				new GameObject("MissionGenerator").AddComponent<MissionGenerator>().missionJSON = TextAssetOf(text);
 				Assert.Throws<NullReferenceException>(() => MissionGenerator.loadMissionFile());
 				Assert.Empty(MissionGenerator.loadMissionFile());
 			}
@@ -270,11 +270,5 @@ public class MenuTests : GameTest
 	{
 		Assert.Equal("$950", MainMenuController.formatPrice("950"));
 		Assert.Equal("$12,345", MainMenuController.formatPrice("12345"));
-	}
-
-	// A mission file's text (the engine's TextAsset has no public constructor).
-	static TextAsset Text(string text)
-	{
-		return (TextAsset)Activator.CreateInstance(typeof(TextAsset), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { text }, null);
 	}
 }

@@ -18,22 +18,6 @@ public class ToolTests : GameTest
 		return go;
 	}
 
-	// A text asset as the inspector assigns one (TextAsset has no public constructor).
-	static TextAsset Text(string text)
-	{
-		return (TextAsset)Activator.CreateInstance(typeof(TextAsset), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { text }, null);
-	}
-
-	internal static string Logged(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return log.ToString();
-	}
-
 	static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
 	{
 		Assert.True(Vector3.Distance(expected, actual) <= tolerance, "expected " + expected + ", was " + actual);
@@ -61,7 +45,7 @@ public class ToolTests : GameTest
 		OnlineAircraftController traffic = Obj("Traffic").AddComponent<OnlineAircraftController>();
 		traffic.listOfAirports = airports;
 		traffic.listOfAircrafts = new[] { "Cessna", "Jumbo", "NeverPicked" };
-		traffic.labelList = Text("TG101\r\nTG202\r\nTG303\r\nTG404");
+		traffic.labelList = TextAssetOf("TG101\r\nTG202\r\nTG303\r\nTG404");
 
 		UnityHost.RunSeconds(0.9f);
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<OnlineAircraft>());
@@ -233,7 +217,7 @@ public class ToolTests : GameTest
 		try
 		{
 			UnityHost.Step();
-			generator.missionJSON = Text(File.ReadAllText(Path.Combine(Application.persistentDataPath, "missions.json.txt")));
+			generator.missionJSON = TextAssetOf(File.ReadAllText(Path.Combine(Application.persistentDataPath, "missions.json.txt")));
 			MissionGenerator.lstMissionPlanes = null;
 			ArrayList planes = MissionGenerator.loadMissionFile();
 
@@ -298,7 +282,7 @@ public class BehaviourTests : GameTest
 		sway.speed = 20;
 		UnityEngine.Random.seed = 3;
 
-		string log = ToolTests.Logged(() => UnityHost.RunFrames(10));
+		string log = Logged(() => UnityHost.RunFrames(10));
 		// 100 degrees a second about x, for 0.2 s; 2 units a frame along the local z, logged each frame.
 		Assert.True(Vector3.Angle(Quaternion.Euler(20, 0, 0) * Vector3.up, spinner.transform.up) < 0.01f);
 		Assert.True(Vector3.Distance(new Vector3(20, 0, 0), car.transform.position) < 0.001f);
@@ -344,7 +328,7 @@ public class BehaviourTests : GameTest
 			frames[i] = gif.toChange.spriteName;
 		}
 		Assert.Equal(new[] { "1", "2", "0" }, frames);
-		Assert.Contains("OpenURL: http://www.game-site.example/mobile.html", ToolTests.Logged(gif.openURL));
+		Assert.Contains("OpenURL: http://www.game-site.example/mobile.html", Logged(gif.openURL));
 
 		DebugLabel.printLabel("alt ");
 		DebugLabel.printLabel("1000");
