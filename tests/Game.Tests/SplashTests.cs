@@ -4,7 +4,7 @@ using Xunit;
 public class SplashTests : GameTest
 {
 	[Fact]
-	public void FirstLaunchGrantsPointsAndGasOnceAndGoesToTheTutorialThenTheMenu()
+	public void FirstLaunchGrantsPointsAndGasOnceAndGoesToTheTutorialLaterLaunchesToTheMenu()
 	{
 		Load("Splash");
 		UnityHost.RunSeconds(1.1f);
@@ -14,6 +14,7 @@ public class SplashTests : GameTest
 		Assert.Equal("Tutorial", UnityHost.LoadedLevel);
 
 		Unibiller.DebitBalance("Gas", 4);
+		UnityHost.Reset(Folder);   // the next launch: what was saved is read back
 		Load("Splash");
 		UnityHost.RunSeconds(1.1f);
 		Assert.Equal(6m, Unibiller.GetCurrencyBalance("Gas"));
