@@ -20,12 +20,7 @@ public class AdsTests : GameTest
 
 	new static string Logged(Action run)
 	{
-		TextWriter console = Console.Out;
-		Log log = new Log();
-		Console.SetOut(log);
-		try { run(); }
-		finally { Console.SetOut(console); }
-		return log.ToString();
+		return GameTest.Logged(run, new Log());
 	}
 
 	static int Count(string log, string text)

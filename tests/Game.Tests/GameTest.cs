@@ -52,11 +52,11 @@ public abstract class GameTest : IDisposable
 		return (TextAsset)Activator.CreateInstance(typeof(TextAsset), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { text }, null);
 	}
 
-	// What the run printed (Debug.Log writes to standard output).
-	protected static string Logged(Action action)
+	// What the run printed (Debug.Log writes to standard output), into the writer given if any.
+	protected static string Logged(Action action, StringWriter log = null)
 	{
 		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
+		log = log ?? new StringWriter();
 		Console.SetOut(log);
 		try { action(); }
 		finally { Console.SetOut(console); }
