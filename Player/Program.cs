@@ -1,5 +1,6 @@
 // The start: builds the scenes, loads the first one and runs frames; the device's input comes from
-// standard input, a line each: "click NAME", "key K", "wait SECONDS", "quit".
+// standard input, a line each: "click NAME", "drag NAME DX DY", "tilt X Y", "key K", "wait SECONDS",
+// "quit".
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -25,16 +26,37 @@ static class Program
 					if (target != null) target.SendMessage("OnClick");
 					else Console.WriteLine("No object " + argument);
 					break;
+				case "drag":
+					// A finger on the control NAME, moved DX DY pixels in a frame, then lifted.
+					string[] drag = argument.Split(' ');
+					GameObject control = GameObject.Find(drag[0]);
+					if (control == null) { Console.WriteLine("No object " + drag[0]); break; }
+					control.SendMessage("OnPress", true);
+					control.SendMessage("OnDrag", new Vector2(Number(drag[1]), Number(drag[2])));
+					UnityHost.SetTouches(new Touch { phase = TouchPhase.Moved });
+					UnityHost.Step();
+					control.SendMessage("OnPress", false);
+					break;
+				case "tilt":
+					// The device held tilted so (its acceleration in g) until the next tilt.
+					string[] tilt = argument.Split(' ');
+					UnityHost.SetAcceleration(new Vector3(Number(tilt[0]), Number(tilt[1]), 0));
+					break;
 				case "key":
 					UnityHost.PressKey(argument);
 					break;
 				case "wait":
-					UnityHost.RunSeconds(float.Parse(argument, CultureInfo.InvariantCulture));
+					UnityHost.RunSeconds(Number(argument));
 					break;
 				case "quit":
 					return;
 			}
 			UnityHost.Step();
 		}
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
 	}
 }

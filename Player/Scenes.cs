@@ -206,14 +206,25 @@ public static class Scenes
 		}
 	}
 
+	// The on-screen controls: the throttle lever that a finger drags, and the stick from the
+	// device's tilt. Answers the lever.
+	static UISprite Controls(Transform parent = null)
+	{
+		Transform controls = Obj<JoystickController>("Controls", parent).transform;
+		Obj<JoystickManche>("Stick", controls);
+		UISprite lever = Obj<UISprite>("Throttle", controls);
+		lever.height = 150;
+		lever.gameObject.AddComponent<ThrottleController>();
+		return lever;
+	}
+
 	static void Tutorial()
 	{
 		MainCamera();
 		MissionTutorial tutorial = Obj<MissionTutorial>("MissionTutorial");
 		Airports(tutorial.gameObject);
 		Transform ui = Obj("UI Root").transform;
-		tutorial.sptThrottle = Obj<UISprite>("SpriteThrottle", ui);
-		tutorial.sptThrottle.height = 150;
+		tutorial.sptThrottle = Controls(ui);
 		tutorial.sptHand = Obj<UISprite>("SpriteHand", ui);
 		tutorial.sptDevice = Obj<UISprite>("SpriteDevice", ui);
 		tutorial.background = Obj<UISprite>("Background", ui);
@@ -237,7 +248,14 @@ public static class Scenes
 		creator.missionCompletedText.AddComponent<TextMesh>();
 		Airports(creator.gameObject);
 		Obj("Instruments");
-		Obj("Controls");
+		// The HUD's buttons beside the controls: the next camera, and the view back home; the cockpit's
+		// speed label; the rig that the cockpit model moves under.
+		Transform hud = Controls().transform.parent;
+		EventDelegate.Add(Obj<UIButton>("ButtonCamera", hud).onClick, AircraftCamera.SwitchCamera);
+		Button(Obj<CenterViewController>("CenterView", hud), "clicked", hud, "ButtonCenterView");
+		Obj<InfosOnCockpit>("InfosOnCockpit", hud).lblInfos = Obj<UILabel>("LabelInfos", hud);
+		CockpitManager rig = Obj<CockpitManager>("CockpitRig");
+		rig.inactives = rig.actives = new GameObject[0];
 
 		// The replay screen: its camera (off until a replay shows) with the label and the 3D buttons.
 		ReplayManager replay = Obj<ReplayManager>("ReplayManager");
@@ -270,15 +288,17 @@ public static class Scenes
 			Button(login, handler, login.transform);
 	}
 
-	// An aircraft: the flight components (and its dents) on the root, the "Model" (its mesh, shadow and
-	// gear, and a propeller on the propeller aircraft) that the menu shows, an engine, the centre of
-	// gravity and the wheels.
+	// An aircraft: the flight components (and its dents) on the root, the "Model" (its mesh, shadow,
+	// gear and cockpit, and a propeller on the propeller aircraft) that the menu shows, an engine, the
+	// cameras, the centre of gravity and the wheels.
 	static GameObject AircraftPrefab(string name, int index)
 	{
 		GameObject root = Obj(name);
 		root.AddComponent<Rigidbody>().mass = 1000;
 		root.AddComponent<Aircraft>();
-		root.AddComponent<AircraftInfo>().indice = index;
+		AircraftInfo info = root.AddComponent<AircraftInfo>();
+		info.indice = index;
+		info.hasCockpit = true;
 		root.AddComponent<CarDamage>();
 		ExplosionManager explosion = root.AddComponent<ExplosionManager>();
 		explosion.explosion = Resources.Load<GameObject>("Explosion");
@@ -300,6 +320,20 @@ public static class Scenes
 			propeller.propelerFast = new Material((Shader)null);
 		}
 		Obj<Engine>("Engine", root.transform).EngineRunClip = new AudioClip();
+		// The cockpit in the model: the throttle lever, the yoke and the camera inside.
+		ThrottleMovement lever = Obj<ThrottleMovement>("ThrottleLever", model);
+		lever.axisThrottle = Vector3.forward;
+		lever.fullThrottle = 0.1f;
+		MancheRotation yoke = Obj<MancheRotation>("Yoke", model);
+		yoke.axisRotation = yoke.axisPitch = Vector3.forward;
+		yoke.maxPitch = 0.1f;
+		Obj<Camera>("CameraCockpit", model).enabled = false;
+		// The cameras in turn: the chase camera (in use at the start), then the cockpit, clear and
+		// orbit cams.
+		Obj<Camera>("9 - Camera Aircraft", root.transform).gameObject.AddComponent<AircraftCamera>();
+		Obj<CockpitCam>("CockpitCam", root.transform);
+		Obj<EvneroCam>("ClearCam", root.transform);
+		Obj<OrbitCam>("OrbitCam", root.transform).camera.enabled = false;
 		root.transform.position = new Vector3(0, 1, 0);
 		return root;
 	}

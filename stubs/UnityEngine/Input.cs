@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (headless): Input, the device's keys, mouse and touches as the host
-// sets them through UnityHost (PressKey, HoldKey, SetMouse, SetTouches); read once a frame.
+// Stand-in for the Unity engine (headless): Input, the device's keys, mouse, touches and tilt as the
+// host sets them through UnityHost (PressKey, HoldKey, SetMouse, SetTouches, SetAcceleration); read
+// once a frame, the tilt as it stands.
 using System;
 using System.Collections.Generic;
 
@@ -45,6 +46,9 @@ namespace UnityEngine
         }
 
         public static Touch[] touches { get { return currentTouches; } }
+
+        // The device's tilt: gravity in the device's axes, in g.
+        public static Vector3 acceleration { get; internal set; }
 
         // A key name as Unity writes it ("g", "escape", "space").
         internal static KeyCode Key(string name)
@@ -96,6 +100,7 @@ namespace UnityEngine
             pendingButton = button = lastButton = false;
             pendingTouches = null;
             currentTouches = new Touch[0];
+            acceleration = Vector3.zero;
         }
     }
 }

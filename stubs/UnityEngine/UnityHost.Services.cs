@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (headless): the services part of UnityHost, through which the host
-// plays the device: keys, mouse, touches, clicks on immediate-mode GUI buttons, the screen size, and
-// where WWW requests go.
+// plays the device: keys, mouse, touches, tilt, clicks on immediate-mode GUI buttons, the screen
+// size, and where WWW requests go.
 using System;
 using System.Collections.Generic;
 
@@ -23,6 +23,9 @@ namespace UnityEngine
 
         // Input.touches during the next frame only.
         public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
+
+        // Input.acceleration from now on: the device held tilted so.
+        public static void SetAcceleration(Vector3 tilt) { Input.acceleration = tilt; }
 
         public static void SetScreen(int width, int height)
         {

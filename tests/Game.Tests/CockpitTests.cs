@@ -150,7 +150,7 @@ public class CockpitTests : GameTest
 		Click("DoorLever");
 		Assert.False(SpaceOpenDoor.doorDown);
 		Assert.True(door.animation["DoorOn"].enabled);
-		Assert.Equal(2, JoystickController.hitCount);
+		Assert.Equal(0, JoystickController.hitCount);   // the touch on the lever is over: the cameras look again
 		Click("DoorLever");
 		Press("h");
 		Assert.False(SpaceOpenDoor.doorDown);   // ignored while the door moves
@@ -298,10 +298,8 @@ public class CockpitTests : GameTest
 	[Fact]
 	public void InstrumentsShowSpeedAltitudeHeadingTurnAndRpm()
 	{
-		Resources.Load<GameObject>("Aircraft/Cessna172").GetComponent<AircraftInfo>().hasCockpit = true;
 		Aircraft aircraft = Fly();
-		InfosOnCockpit infos = New<InfosOnCockpit>("Infos");
-		infos.lblInfos = New<UILabel>("LabelInfos");
+		UILabel infos = Find<InfosOnCockpit>().lblInfos;
 		TurnScript turn = New<TurnScript>("TurnIndicator");
 		turn.aircraft = new GameObject("TurnAircraft");
 		turn.pointer = new GameObject("TurnPointer");
@@ -314,19 +312,15 @@ public class CockpitTests : GameTest
 		aircraft.transform.position = new Vector3(0, 100, 0);
 		aircraft.transform.rotation = Quaternion.Euler(0, 90, 30);
 		ThrottleController.actualThrottle = 0.5f;
-		CockpitCam.cockpitCamIsActive = true;
 		RunSeconds(0.3f);
-		Assert.Equal("Speed: 111mph | 179kmh | Altitude: 328 ft Direction: 90'", infos.lblInfos.text);
-		Assert.True(infos.lblInfos.enabled);
+		Assert.Equal("Speed: 111mph | 179kmh | Altitude: 328 ft Direction: 90'", infos.text);
 		Near(new Vector3(0, 345, 0), turn.aircraft.transform.localEulerAngles);
 		Near(new Vector3(30 / 45f, 0, 0), turn.pointer.transform.localPosition);
 		Assert.Equal(1700 * 360 / 2700f / 1.8f, needle.transform.localEulerAngles.y, 2);
 		Near(new Vector3(1, 1 + 1700 / 2700f, 1), gauge.transform.localScale);
 
-		CockpitCam.cockpitCamIsActive = false;   // outside view: no label
 		aircraft.transform.rotation = Quaternion.Euler(0, 90, -60);   // past the turn indicator's 45
 		RunSeconds(0.1f);
-		Assert.False(infos.lblInfos.enabled);
 		Near(new Vector3(0, 22.5f, 0), turn.aircraft.transform.localEulerAngles);
 		Near(new Vector3(-1, 0, 0), turn.pointer.transform.localPosition);
 		Assert.Empty(Errors);
@@ -389,28 +383,48 @@ public class CockpitTests : GameTest
 	}
 
 	[Fact]
-	public void CockpitModelMovesUnderTheCockpitRigWhileTheCockpitCamIsActive()
+	public void CameraButtonGoesRoundTheCamerasAndTheCockpitViewShowsTheCockpit()
 	{
 		Aircraft aircraft = Fly();
 		Transform model = aircraft.transform.FindChild("Model");
-		Camera inside = New<Camera>("CameraCockpit", model);
+		Camera inside = model.FindChild("CameraCockpit").camera;
 		Light light = New<Light>("Light", model);
-		CockpitManager rig = New<CockpitManager>("CockpitRig");
+		CockpitManager rig = Find<CockpitManager>();
 		rig.transform.position = new Vector3(5, 5, 5);
 		GameObject outsideOnly = new GameObject("Outside"), insideOnly = new GameObject("Inside");
 		rig.inactives = new[] { outsideOnly };
 		rig.actives = new[] { insideOnly };
-		RunFrames(2);
-		CockpitCam.cockpitCamIsActive = true;
-		Step();
+		AircraftCamera[] cameras = aircraft.GetComponentsInChildren<AircraftCamera>();   // chase, cockpit, clear, orbit
+		UILabel infos = Find<InfosOnCockpit>().lblInfos;
+		RunSeconds(0.2f);
+		Assert.True(cameras[0].camera.enabled);
+		Assert.False(infos.enabled || cameras[1].camera.enabled || cameras[3].camera.enabled);
+
+		Click("ButtonCamera");
+		RunSeconds(0.2f);
+		Assert.True(CockpitCam.cockpitCamIsActive && cameras[1].camera.enabled && infos.enabled);
+		Assert.False(cameras[0].camera.enabled);
 		Assert.Same(rig.transform, model.parent);
 		Near(rig.transform.position, model.position);
 		Assert.True(inside.enabled && insideOnly.activeSelf);
 		Assert.False(outsideOnly.activeSelf || light.gameObject.activeSelf);
-		CockpitCam.cockpitCamIsActive = false;
+		Quaternion home = cameras[1].transform.localRotation;
+		Drag(10);
+		SetMouse(Vector3.zero, false);
 		Step();
+		Assert.True(Angle(home, cameras[1].transform.localRotation) > 1);
+		Click("ButtonCenterView");
+		RunFrames(40);
+		Assert.True(Angle(home, cameras[1].transform.localRotation) < 0.01f);
+
+		Click("ButtonCamera");
+		Assert.True(EvneroCam.clearCamIsActive && !CockpitCam.cockpitCamIsActive);
+		Click("ButtonCamera");
+		Assert.True(OrbitCam.orbitCamIsActive && cameras[3].camera.enabled && !EvneroCam.clearCamIsActive);
+		Click("ButtonCamera");
+		Assert.True(cameras[0].camera.enabled);
+		Assert.False(OrbitCam.orbitCamIsActive || cameras[3].camera.enabled);
 		Assert.Same(aircraft.transform, model.parent);
-		Near(Vector3.zero, model.localPosition);
 		Assert.False(inside.enabled || insideOnly.activeSelf);
 		Assert.True(outsideOnly.activeSelf && light.gameObject.activeSelf);
 		Assert.Empty(Errors);

@@ -4,6 +4,19 @@ using static UnityEngine.UnityHost;
 
 public class TutorialTests : GameTest
 {
+	// A finger on the throttle lever, dragged up that many pixels in a frame, then lifted.
+	static void DragLever(float pixels)
+	{
+		GameObject lever = GameObject.Find("Throttle");
+		lever.SendMessage("OnPress", true);
+		lever.SendMessage("OnDrag", new Vector2(0, pixels));
+		SetTouches(new Touch { phase = TouchPhase.Moved });
+		Step();
+		Assert.Equal(1, JoystickController.hitCount);
+		lever.SendMessage("OnPress", false);
+		Step();
+	}
+
 	[Fact]
 	public void TutorialStepsRunFromThrottleToLandingThenGoToTheMainMenu()
 	{
@@ -19,13 +32,23 @@ public class TutorialTests : GameTest
 		RunSeconds(4.3f);
 		Assert.False(tutorial.lblWelcome.enabled);
 		Assert.Equal("Accelerate your Aircraft", tutorial.lblTitle.text);
-		ThrottleController.actualThrottle = 0.7f;   // only above 0.7 ends the step
+		DragLever(105);   // 0.7 of the lever's height: only above 0.7 ends the step
 		RunSeconds(6);
 		Assert.True(tutorial.sptHand.gameObject.activeSelf);
-		ThrottleController.actualThrottle = 0.8f;
+		DragLever(15);
+		Assert.Equal(0, JoystickController.hitCount);
+		Assert.Equal(0.8f, ThrottleController.actualThrottle, 3);
+		Assert.Equal(700 + 2000 * 0.8f, aircraft.GetComponentInChildren<Engine>().GetRPM(), 1);
+		Transform model = aircraft.transform.FindChild("Model");
+		Assert.Equal(0.08f, model.FindChild("ThrottleLever").localPosition.z, 3);
 		RunSeconds(5.1f);
 		Assert.Equal("Going up", tutorial.lblTitle.text);
 		Assert.True(tutorial.ArrowDown.activeSelf);
+		SetAcceleration(new Vector3(0.5f, -2, 0));   // the device tilted right and back
+		Step();
+		Assert.Equal(new Vector2(0.5f, -1), JoystickManche.axis);
+		Assert.Equal(22.5f, model.FindChild("Yoke").localEulerAngles.z, 3);
+		Assert.Equal(-0.1f, model.FindChild("Yoke").localPosition.z, 3);
 		aircraft.transform.position += Vector3.up * 6;   // 19.7 ft: not yet
 		RunSeconds(1);
 		Assert.True(tutorial.ArrowDown.activeSelf);
