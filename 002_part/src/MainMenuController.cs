@@ -522,6 +522,8 @@ public class MainMenuController : MonoBehaviour {
         }
 
         buttonViewReplay.gameObject.SetActive(ReplayManager.isReplayAvailable(currentMissionPlane.prefabName, currentMissionIndex));
+        updateWeatherIcon();
+        setWeatherIndexToGameScene();
     }
 
     /// <summary>

@@ -138,17 +138,22 @@ public class MenuTests : GameTest
 		Assert.False(menu.spriteLockedMission.gameObject.activeSelf);
 		Assert.True(menu.spriteMissionCompleted.gameObject.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt(MissionCreator.MISSION_UNLOCKED + "Cessna172" + 1));
+		Assert.Equal("weatherCloud", weather.spriteName);   // mission 2's own (none saved: 0)
+		Assert.Equal(1, PlayerPrefs.GetInt(MissionCreator.WEATHER));
+		Click("ButtonChangeWeather");   // goes on from mission 2's index
+		Assert.Equal(1, PlayerPrefs.GetInt(MissionCreator.WEATHER + "Cessna1721"));
 		Click("ButtonNext");
 		Assert.Equal("3 of 20", menu.labelMissionCount.text);
 		Assert.True(menu.spriteLockedMission.gameObject.activeSelf);
 		Assert.False(menu.spriteMissionCompleted.gameObject.activeSelf);
 		Click("ButtonChangeWeather");   // locked: no change
-		Assert.Equal("weatherClear", weather.spriteName);
-		Assert.Equal(0, PlayerPrefs.GetInt(MissionCreator.WEATHER));
+		Assert.Equal("weatherCloud", weather.spriteName);
+		Assert.Equal(1, PlayerPrefs.GetInt(MissionCreator.WEATHER));
 		Click("ButtonNext");
 		Assert.Equal("1 of 20", menu.labelMissionCount.text);
 		Click("ButtonPrevious");
 		Assert.Equal("3 of 20", menu.labelMissionCount.text);
+		Assert.Equal("weatherCloud", weather.spriteName);
 		Assert.Empty(Errors);
 	}
 
