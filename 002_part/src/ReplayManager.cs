@@ -156,17 +156,14 @@ public class ReplayManager : MonoBehaviour {
 		this.action = action;
 
 		if (this.action == Action.play_forward) {
-			// Pressing play again while playing resets speed to 1. Coming from any state but pause
-			// restarts the current chunk at its first sample.
+			// Pressing play again while playing resets speed to 1. After pause it goes on where it
+			// stopped; after any other state (a finished replay too) it restarts the chunk in memory
+			// at its first sample.
 			if (oldAction == Action.play_forward) {
 				speed = 1;	
 			} else if (oldAction != Action.pause)  {
 				sampleIndex = 0;
 			}
-			else if (oldAction != Action.done)  {
-				sampleIndex = 0;
-				replayFileIndex = 0;
-			} 
 		} else if (this.action == Action.play_backward) {
 			if (oldAction == Action.play_backward) {
 				speed = 1;	

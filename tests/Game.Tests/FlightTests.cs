@@ -214,7 +214,11 @@ public class FlightTests : GameTest
 		Assert.Equal("Replay 2x", GameObject.Find("LabelReplay").GetComponent<TextMesh>().text);
 		Touch("ButtonPlay");
 		UnityHost.RunFrames(6);
-		Assert.NotEqual(paused, plane.transform.position);
+		Assert.True(plane.transform.position.x > paused.x);   // goes on, not back to the start
+		UnityHost.RunFrames(400);   // to the end; Play then starts it again
+		Touch("ButtonPlay");
+		UnityHost.RunFrames(3);
+		Assert.Equal(float.Parse(samples[0].Split('#')[0]), plane.transform.position.x, 2);   // its first sample
 		Touch("ButtonMainMenu");
 		UnityHost.RunFrames(10);
 		Assert.Equal("MainMenu", UnityHost.LoadedLevel);
