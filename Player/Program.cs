@@ -32,9 +32,12 @@ static class Program
 					UnityHost.RunSeconds(float.Parse(argument, CultureInfo.InvariantCulture));
 					break;
 				case "quit":
-					return;
+					Application.Quit();
+					continue;
 			}
 			UnityHost.Step();
 		}
+		// The input ended: the game quits, and Unity saves PlayerPrefs then.
+		PlayerPrefs.Save();
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (headless): Application (scene loading through UnityHost, OpenURL
-// logged, Quit recorded, an Android device, the persistent data folder), SystemInfo, RenderSettings.
+// logged, Quit recorded after saving PlayerPrefs, an Android device, the persistent data folder),
+// SystemInfo, RenderSettings (loaded with each scene: the defaults).
 using System;
 using System.IO;
 
@@ -15,7 +16,7 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(string name) { return UnityHost.LoadLevelAsync(name); }
         public static string loadedLevelName { get { return UnityHost.LoadedLevel; } }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-        public static void Quit() { UnityHost.QuitRequested = true; }
+        public static void Quit() { PlayerPrefs.Save(); UnityHost.QuitRequested = true; }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
@@ -48,7 +49,14 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static bool fog { get; set; }
-        public static float fogDensity { get; set; } = 0.01f;
-        public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
+        public static float fogDensity { get; set; }
+        public static Color fogColor { get; set; }
+
+        internal static void Load()
+        {
+            fog = false;
+            fogDensity = 0.01f;
+            fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+        }
     }
 }

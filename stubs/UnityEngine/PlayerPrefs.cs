@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (headless): PlayerPrefs. Values live in memory; Save() writes them as
 // JSON to playerprefs.json under Application.persistentDataPath, where the next start (Reload) reads
-// them back. Values set but not saved are lost then.
+// them back; Application.Quit saves them, as Unity does when the game quits. Values set but not
+// saved are lost then.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;

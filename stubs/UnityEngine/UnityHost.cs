@@ -209,7 +209,7 @@ namespace UnityEngine
         }
 
         // The scene's objects go (not those kept by DontDestroyOnLoad, nor their children), then the
-        // builder runs; an unknown name leaves an empty scene.
+        // builder runs with the scene's render settings; an unknown name leaves an empty scene.
         static void DoLoad(string name)
         {
             bool was = inFrame;
@@ -223,6 +223,7 @@ namespace UnityEngine
                 LoadedLevel = name;
                 if (found)
                 {
+                    RenderSettings.Load();
                     BeginDefer();
                     try { build(); }
                     finally { EndDefer(); }

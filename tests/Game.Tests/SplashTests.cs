@@ -20,5 +20,11 @@ public class SplashTests : GameTest
 		Assert.Equal(6m, Unibiller.GetCurrencyBalance("Gas"));
 		UnityHost.RunFrames(10);
 		Assert.Equal("MainMenu", UnityHost.LoadedLevel);
+
+		Click("ButtonChangeWeather");
+		Click("ButtonChangeWeather");   // rain, with no flight: saved as the game quits
+		Click("ButtonQuit");
+		UnityHost.Reset(Folder);
+		Assert.Equal(TimeOfTheDay.WHEATER_RAINING, PlayerPrefs.GetInt(MissionCreator.WEATHER));
 	}
 }

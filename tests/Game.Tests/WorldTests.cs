@@ -300,8 +300,6 @@ public class WorldTests : GameTest
 		Random.seed = 3;
 		PlayerPrefs.SetInt(MissionCreator.WEATHER, weather);
 		Fly("Bayport", "Northfield", "27");
-		RenderSettings.fogDensity = 0.02f;
-		RenderSettings.fogColor = Color.green;
 		Obj<Light>("Sun Light").flare = new Flare();
 		CloudManager clouds = Obj<CloudManager>("Clouds");
 		GameObject[] sets = new[] { "Clear", "Some clouds", "Raining", "Storm", "Rain" }.Select(n => Place(n, Vector3.zero)).ToArray();
@@ -341,7 +339,7 @@ public class WorldTests : GameTest
 		Assert.False(clouds.wheatherClearSky.activeSelf || clouds.wheatherSomeClouds.activeSelf || clouds.wheatherRaining.activeSelf);
 		Assert.True(clouds.rain.activeSelf);
 		Assert.Null(GameObject.Find("Sun Light").GetComponent<Light>().flare);
-		Assert.Equal(0.002f, RenderSettings.fogDensity, 6);
+		Assert.Equal(0.001f, RenderSettings.fogDensity, 6);   // a tenth of the scene's
 		Assert.Equal(Color.white, RenderSettings.fogColor);
 		Assert.All(clouds.materialsToDarken, m => Assert.Equal(new Color(50 / 255f, 50 / 255f, 50 / 255f), m.GetColor("_Emission")));
 		Transform aircraft = Find<Aircraft>().transform;
@@ -351,6 +349,8 @@ public class WorldTests : GameTest
 		aircraft.position = new Vector3(0, 9000, 0);
 		UnityHost.RunSeconds(0.5f);
 		Assert.True(clouds.rain.activeSelf);
+		Weather(TimeOfTheDay.WHEATER_THUNDER_STORM);   // a second stormy flight: a tenth again
+		Assert.Equal(0.001f, RenderSettings.fogDensity, 6);
 	}
 
 	[Fact]
@@ -382,7 +382,7 @@ public class WorldTests : GameTest
 		Assert.True(clouds.wheatherClearSky.activeSelf);
 		Assert.False(clouds.wheatherThunderStorm.activeSelf || clouds.rain.activeSelf);
 		Assert.NotNull(GameObject.Find("Sun Light").GetComponent<Light>().flare);
-		Assert.Equal(0.02f, RenderSettings.fogDensity, 6);
+		Assert.Equal(0.01f, RenderSettings.fogDensity, 6);
 		Assert.Equal(new Color(80 / 255f, 80 / 255f, 80 / 255f), clouds.materialsToDarken[0].GetColor("_Emission"));
 		Find<Aircraft>().rigidbody.velocity = Vector3.zero;
 		Assert.Equal(0, Jolts(20, ref count));
