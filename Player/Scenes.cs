@@ -2,6 +2,7 @@
 // scene has only the objects, components and inspector fields that its scripts read; art is blank.
 using System;
 using System.Linq;
+using Boomlagoon.JSON;
 using UnityEngine;
 
 public static class Scenes
@@ -109,22 +110,22 @@ public static class Scenes
 		menu.buttonRestore = Button(menu, "onButtonRestoreClicked", root);
 		menu.buttonViewReplay = Button(menu, "onButtonViewReplayClicked", root);
 
-		// The grid: 7 fixed slots (slot 1 removes the ads, 2-5 buy the packs, 6 buys all), then 17
-		// aircraft slots; the slot of aircraft i runs onScrollButton<i>Clicked (aircraft 0: 16, 16: 17).
+		// The grid: 7 fixed slots (slot 1 removes the ads, 2-5 buy the packs, 6 buys all), then a slot
+		// for each of the 16 aircraft; the slot of aircraft i runs onScrollButton<i>Clicked (aircraft 0: 16).
 		string[] slotHandlers = { null, "onButtonRemoveAdsClicked", "onBuyPack01Clicked", "onBuyPack02Clicked", "onBuyPack03Clicked", "onBuyPack04Clicked", "onButtonBuyAllClicked" };
 		GameObject grid = Obj("Grid", root);
 		menu.grid = grid.AddComponent<UIGrid>();
-		Transform[] slots = new Transform[7 + 17];
+		Transform[] slots = new Transform[7 + 16];
 		for (int i = 0; i < slots.Length; i++)
 		{
 			int aircraft = i - 7;
-			string handler = i < 7 ? slotHandlers[i] : "onScrollButton" + (aircraft == 0 ? 16 : aircraft == 16 ? 17 : aircraft).ToString("00") + "Clicked";
+			string handler = i < 7 ? slotHandlers[i] : "onScrollButton" + (aircraft == 0 ? 16 : aircraft).ToString("00") + "Clicked";
 			slots[i] = handler == null ? Obj("Slot", grid.transform).transform : Button(menu, handler, grid.transform).transform;
 			Obj<UISprite>(MainMenuController.OWN_AIRCRAFT, slots[i]);
 			if (i >= 7)
 			{
 				slots[i].gameObject.AddComponent<UISprite>();
-				Obj<UISprite>(MainMenuController.SELECTION, slots[i]);
+				Obj<UISprite>(MainMenuController.SELECTION, slots[i]).enabled = false;
 			}
 		}
 		grid.AddComponent<ChildrenList>().listOfTransform = slots;
@@ -165,6 +166,12 @@ public static class Scenes
 		moneyPopUp.buttonClose = Button(moneyPopUp, "onButtonClosePopUpClicked", money.transform, "ButtonCloseMoney").gameObject;
 		PopUpBuyPackController packPopUp = menu.gameObject.AddComponent<PopUpBuyPackController>();
 		packPopUp.labelPackPrice = Obj<UILabel>("LabelPackPrice", root);
+		// Each pack button also shows its pack's price: the handler with the pack's name (its group).
+		for (int i = 0; i < 4; i++)
+		{
+			string pack = ((AircraftInfo.AircraftGroup)i).ToString();
+			EventDelegate.Add(slots[2 + i].GetComponent<UIButton>().onClick, () => packPopUp.updatePackPrice(pack));
+		}
 		Button(packPopUp, "onButtonClosePopUpClicked", root, "ButtonClosePack");
 
 		ReLoginScreen relogin = purchase.gameObject.AddComponent<ReLoginScreen>();
@@ -235,6 +242,7 @@ public static class Scenes
 		creator.MethereologyStatus = MissionCreator.Methereology.notset;
 		creator.missionCompletedText = Obj("MissionCompleted", null, false);
 		creator.missionCompletedText.AddComponent<TextMesh>();
+		Obj<HelpMenuController>("Help").helpMenu = Obj("HelpMenu");
 		Airports(creator.gameObject);
 		Obj("Instruments");
 		Obj("Controls");
@@ -278,7 +286,25 @@ public static class Scenes
 		GameObject root = Obj(name);
 		root.AddComponent<Rigidbody>().mass = 1000;
 		root.AddComponent<Aircraft>();
-		root.AddComponent<AircraftInfo>().indice = index;
+		AircraftInfo info = root.AddComponent<AircraftInfo>();
+		info.indice = index;
+		// Name, group and price as the mission file has them, and the type of that group.
+		JSONArray mission = JSONArray.Parse(Resources.Load<TextAsset>("missions.json").text).First(m => MissionGenerator.getValue(m.Array, "Plane") == name).Array;
+		info.aircraftName = MissionGenerator.getValue(mission, "Name");
+		info.price = int.Parse(MissionGenerator.getValue(mission, "Price"));
+		info.aircraftGroup = Enum.Parse<AircraftInfo.AircraftGroup>(MissionGenerator.getValue(mission, "Plane-Group"));
+		info.aircraftType = (AircraftInfo.AircraftType)info.aircraftGroup;
+		// The air brakes (key t); the F-86's door (key h) and its lever.
+		BreakAircraft brakes = Obj<Animation>("AirBrakes", root.transform).gameObject.AddComponent<BreakAircraft>();
+		brakes.breakesSmall = brakes.breakesFull = brakes.breakesFullReverse = new GameObject[0];
+		if (name == InAppManager.PREFAB_NAME_F86)
+		{
+			GameObject door = Obj("Door", root.transform);
+			door.AddComponent<Animation>();
+			door.AddComponent<AudioSource>();
+			door.AddComponent<SpaceOpenDoor>();
+			Obj<OpenDoorController>("DoorLever", root.transform);
+		}
 		root.AddComponent<CarDamage>();
 		ExplosionManager explosion = root.AddComponent<ExplosionManager>();
 		explosion.explosion = Resources.Load<GameObject>("Explosion");

@@ -139,11 +139,8 @@ public class CockpitTests : GameTest
 		Step();
 		Assert.False(lever.gameObject.activeSelf);
 
-		Fly("F-86 Saber");
-		SpaceOpenDoor door = New<SpaceOpenDoor>("Door");
-		door.gameObject.AddComponent<Animation>();
-		door.gameObject.AddComponent<AudioSource>();
-		lever = New<OpenDoorController>("DoorLever");
+		SpaceOpenDoor door = Fly("F-86 Saber").GetComponentInChildren<SpaceOpenDoor>();   // the F-86's own
+		lever = Find<OpenDoorController>();
 		Wire(lever, lever.clicked);
 		Step();
 		Assert.True(lever.gameObject.activeSelf);
@@ -164,11 +161,9 @@ public class CockpitTests : GameTest
 	public void BrakesOpenOnKeyTAndOnceALanding()
 	{
 		Aircraft aircraft = Fly();
-		BreakAircraft brakes = New<BreakAircraft>("Brakes");
-		brakes.gameObject.AddComponent<Animation>();
+		BreakAircraft brakes = aircraft.GetComponentInChildren<BreakAircraft>();   // every aircraft's
 		GameObject panel = new GameObject("Panel");
 		brakes.breakesFull = new[] { panel };
-		brakes.breakesSmall = brakes.breakesFullReverse = new GameObject[0];
 		float drag = aircraft.rigidbody.drag;
 		Step();
 		Press("t");
@@ -201,8 +196,8 @@ public class CockpitTests : GameTest
 	[Fact]
 	public void HelpKeyTogglesTheHelpMenuOnceInFiveFrames()
 	{
-		HelpMenuController help = New<HelpMenuController>("Help");
-		help.helpMenu = new GameObject("HelpMenu");
+		Load("GameScene");
+		HelpMenuController help = Find<HelpMenuController>();   // the flight scene's, shown
 		Wire(help, help.helpExit);
 		RunFrames(6);
 		Press("h");

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -59,6 +60,7 @@ public class MenuTests : GameTest
 		UnityHost.SetScreen(1280, 720);
 		MainMenuController menu = Menu();
 		Transform[] slots = Find<ChildrenList>().listOfTransform;
+		Assert.Equal(7 + MissionGenerator.lstMissionPlanes.Count, slots.Length);   // a slot an aircraft
 		Assert.Equal("Learjet60xr_icon", slots[7].GetComponent<UISprite>().spriteName);
 		Assert.Equal("Cessna172_icon", slots[8].GetComponent<UISprite>().spriteName);
 		Assert.True(Mark(slots[8], MainMenuController.OWN_AIRCRAFT));
@@ -85,8 +87,7 @@ public class MenuTests : GameTest
 		Assert.Equal("BEECH MUSKETEER", menu.labelPlaneName.text);
 		Assert.False(menu.buttonFlyNow.gameObject.activeSelf);
 		Assert.True(menu.buttonBuyNow.gameObject.activeSelf);
-		Assert.False(Mark(slots[8], MainMenuController.SELECTION));
-		Assert.True(Mark(slots[9], MainMenuController.SELECTION));
+		Assert.Equal(slots[9], Assert.Single(slots.Skip(7), slot => Mark(slot, MainMenuController.SELECTION)));
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<Engine>());
 		Assert.Empty(Errors);
 	}

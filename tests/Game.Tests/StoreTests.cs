@@ -68,18 +68,17 @@ public class StoreTests : GameTest
 	public void PricesAreTheStoresOnceItIsReadyElseTheNames()
 	{
 		LoadMenu();
-		PopUpBuyPackController pack = Find<PopUpBuyPackController>();
 		Click(Slot(InAppManager.PREFAB_NAME_BOEING_747));
 		Assert.Equal("$2.99", Text("LabelPrice"));
-		pack.updatePackPrice("Small");
-		Assert.Equal("$2.99", Text("LabelPackPrice"));
+		Click("BuyPack04");   // the pack buttons show their pack's price: the "Jet Pack", not the Learjet
+		Assert.Equal("$3.99", Text("LabelPackPrice"));
 
 		UnibillController.isBillerReady = false;
 		try
 		{
 			Click(Slot(InAppManager.PREFAB_NAME_BOEING_757));
 			Assert.Equal("Boeing 757", Text("LabelPrice"));
-			pack.updatePackPrice("Small");
+			Click("BuyPack01");
 			Assert.Equal("Buy Pack", Text("LabelPackPrice"));
 		}
 		finally { UnibillController.isBillerReady = true; }

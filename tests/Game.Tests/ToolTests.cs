@@ -212,20 +212,28 @@ public class ToolTests : GameTest
 		GameObject host = Obj("Generator");
 		foreach (var (name, position, runway) in new[] { ("Bayport", Vector3.zero, "09-27"), ("Lakeside", new Vector3(15000, 0, 0), "13-31"), ("Northfield", new Vector3(0, 0, 20000), "18-36") })
 			Obj(name, host.transform, position).AddComponent<Airport>().runways = new[] { new Runway { top = runway.Substring(0, 2), down = runway.Substring(3) } };
+		// Airliners and freighters take off from a large airport only.
+		host.transform.Find("Bayport").GetComponent<Airport>().porte = Airport.airportSize.aeroportoInternacional;
 		MissionGenerator generator = host.AddComponent<MissionGenerator>();
 		generator.generateMissionFile = true;
 		try
 		{
 			UnityHost.Step();
+			MissionGenerator.lstMissionPlanes = null;
+			generator.missionJSON = Resources.Load<TextAsset>("missions.json");
+			MissionPlane[] shipped = MissionGenerator.loadMissionFile().Cast<MissionPlane>().ToArray();
 			generator.missionJSON = TextAssetOf(File.ReadAllText(Path.Combine(Application.persistentDataPath, "missions.json.txt")));
 			MissionGenerator.lstMissionPlanes = null;
 			ArrayList planes = MissionGenerator.loadMissionFile();
 
-			// Every aircraft prefab, in the order of its index, with 20 missions between two airports.
+			// Every aircraft prefab, in the order of its index, with its name, price and group as the
+			// shipped file has them and 20 missions between two airports.
 			string[] prefabs = typeof(InAppManager).GetFields().Where(f => f.Name.StartsWith("PREFAB_NAME_")).Select(f => (string)f.GetValue(null)).ToArray();
 			Assert.Equal(prefabs, planes.Cast<MissionPlane>().Select(p => p.prefabName));
 			foreach (MissionPlane plane in planes)
 			{
+				MissionPlane file = shipped.Single(p => p.prefabName == plane.prefabName);
+				Assert.Equal((file.name, file.price, file.group), (plane.name, plane.price, plane.group));
 				Assert.Equal(20, plane.missions.Count);
 				foreach (Mission mission in plane.missions)
 				{

@@ -7,9 +7,9 @@ using Xunit;
 public class WorldTests : GameTest
 {
 	// The flight scene with the menu's mission (runways 0), before its first frame.
-	static void Fly(string from, string to, string direction)
+	static void Fly(string from, string to, string direction, string plane = "Cessna172")
 	{
-		MissionGenerator.setCurrentMission(new Mission { aeroportoInicial = from, aeroportoFinal = to, takeoffRunway = "0", landingRunway = "0", direction = direction, reward = "100", missionPlane = new MissionPlane { prefabName = "Cessna172" } });
+		MissionGenerator.setCurrentMission(new Mission { aeroportoInicial = from, aeroportoFinal = to, takeoffRunway = "0", landingRunway = "0", direction = direction, reward = "100", missionPlane = new MissionPlane { prefabName = plane } });
 		Load("GameScene", 0);
 	}
 
@@ -136,6 +136,12 @@ public class WorldTests : GameTest
 		Near(End("Bayport", "27"), NewApproachingVector.lstGPSPoints[0].pos);
 		// Eastwards, 5000 m on and half of 3500 ft up.
 		Near(new Vector3(6000, 533.4f, 0), NewApproachingVector.lstGPSPoints[1].pos);
+
+		// The 747's own type, an airliner's (medium): 4000 m on and half of 2500 ft up.
+		Fly("Bayport", "Northfield", "09", InAppManager.PREFAB_NAME_BOEING_747);
+		Obj<NewApproachingVector>("Approach").wayPointPrefab = Prefab<MeshRenderer>("Marker");
+		UnityHost.RunFrames(10);
+		Near(new Vector3(5000, 381, 0), NewApproachingVector.lstGPSPoints[1].pos);
 	}
 
 	[Fact]
