@@ -49,10 +49,13 @@ static class Program
 					UnityHost.RunSeconds(Number(argument));
 					break;
 				case "quit":
-					return;
+					Application.Quit();
+					continue;
 			}
 			UnityHost.Step();
 		}
+		// The input ended: the game quits, and Unity saves PlayerPrefs then.
+		PlayerPrefs.Save();
 	}
 
 	static float Number(string text)
