@@ -296,9 +296,9 @@ public static class Scenes
 			Button(login, handler, login.transform);
 	}
 
-	// An aircraft: the flight components (and its dents) on the root, the "Model" (its mesh, shadow,
-	// gear and cockpit, and a propeller on the propeller aircraft) that the menu shows, an engine, the
-	// cameras, the centre of gravity and the wheels.
+	// An aircraft: the flight components (its info and dents) on the root, the air brakes (and the
+	// F-86's door), the "Model" (its mesh, shadow, gear and cockpit, and a propeller on the propeller
+	// aircraft) that the menu shows, an engine, the cameras, the centre of gravity and the wheels.
 	static GameObject AircraftPrefab(string name, int index)
 	{
 		GameObject root = Obj(name);
