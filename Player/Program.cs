@@ -54,8 +54,8 @@ static class Program
 			}
 			UnityHost.Step();
 		}
-		// The input ended: the game quits, and Unity saves PlayerPrefs then.
-		PlayerPrefs.Save();
+		// The input ended: the game quits (saving PlayerPrefs), unless it has already.
+		if (!UnityHost.QuitRequested) Application.Quit();
 	}
 
 	static float Number(string text)
