@@ -40,7 +40,8 @@ public class AircraftInfo : MonoBehaviour {
 		if (aircraft == null)
 		{
 			aircraft = FindObjectOfType<Aircraft>();
-			aircraft.RollwiseDamping = rollwiseDamping;
+			if (aircraft != null)
+				aircraft.RollwiseDamping = rollwiseDamping;
 		}
 	}
 

@@ -23,12 +23,12 @@ public class EvneroCam : AircraftCamera {
 	//por causa da aceleração
 	private Engine[] engines;
 	private bool changeSound;
-	private float pitchIdle,pitchMaxRPM;
+	private float[] pitchIdle,pitchMaxRPM;
 	//endpor causa da aceleração
 
 	public static bool clearCamIsActive;
 	
-	private float CameraAngleX = 180;
+	private float CameraAngleX = 0;
 	private float speedOfRotationX = 0.08f;
 	
 	private float CameraAngleY;
@@ -40,7 +40,7 @@ public class EvneroCam : AircraftCamera {
 		startOrientation = gameObject.transform.localEulerAngles;
     }
 	
-	private bool FirstClick;
+	private bool FirstClick = true;
 	private Vector3 MouseStart;
 
 	private Camera myCam;
@@ -63,12 +63,13 @@ public class EvneroCam : AircraftCamera {
 			
 			engines = GameObject.FindObjectsOfType<Engine>();
 			
-			// With several engines, only the last one's pitches are kept and later restored to all
-			// of them.
+			// Each engine's own pitches are kept, to be restored to it.
+			pitchIdle = new float[engines.Length];
+			pitchMaxRPM = new float[engines.Length];
 			foreach (Engine engine in engines)
 			{
-				pitchIdle = engine.PitchAtIdleRPM;
-				pitchMaxRPM = engine.PitchAtMaxRPM;
+				pitchIdle[System.Array.IndexOf(engines, engine)] = engine.PitchAtIdleRPM;
+				pitchMaxRPM[System.Array.IndexOf(engines, engine)] = engine.PitchAtMaxRPM;
 			}
 			changeSound = true;
 			
@@ -246,8 +247,8 @@ public class EvneroCam : AircraftCamera {
 			}
 			else
 			{
-				engine.PitchAtIdleRPM = pitchIdle;
-				engine.PitchAtMaxRPM = pitchMaxRPM;
+				engine.PitchAtIdleRPM = pitchIdle[System.Array.IndexOf(engines, engine)];
+				engine.PitchAtMaxRPM = pitchMaxRPM[System.Array.IndexOf(engines, engine)];
 			}
 		}
 	}

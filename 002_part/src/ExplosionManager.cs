@@ -89,10 +89,10 @@ public class ExplosionManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This returns false when pos lies within maxDistance of any stored position.
+	/// This returns false when pos lies within maxDistance of any of the first count stored positions.
 	/// </summary>
-	bool checkValidPosition(Vector3 pos, Vector3 [] pool){
-		for(int i = 0; i < pool.Length; i++)
+	bool checkValidPosition(Vector3 pos, Vector3 [] pool, int count){
+		for(int i = 0; i < count; i++)
 		{
 			if(Vector3.Distance(pos,pool[i]) <= maxDistance)
 				return false;
@@ -107,7 +107,7 @@ public class ExplosionManager : MonoBehaviour {
 		if(particula == flame){
 			// A flame is made only if it is spaced from earlier flames and the pool still has
 			// room.
-			if(checkValidPosition(pos,poolFlame) && indFlame < poolFlame.Length)
+			if(checkValidPosition(pos,poolFlame,indFlame) && indFlame < poolFlame.Length)
 			{
 				stillCreate = true;
 				poolFlame[indFlame] = pos;
@@ -116,7 +116,7 @@ public class ExplosionManager : MonoBehaviour {
 
 		}else if(particula == explosion && canCreateExplosion){
 
-			if(checkValidPosition(pos,poolExplosion) && indExplosion < poolExplosion.Length)
+			if(checkValidPosition(pos,poolExplosion,indExplosion) && indExplosion < poolExplosion.Length)
 			{
 				// Explosions are also limited to one per 0.25 s until unblockExplosion runs.
 				canCreateExplosion = false;
@@ -261,8 +261,10 @@ public class ExplosionManager : MonoBehaviour {
 				pos.y = -100;
 				MissionCreator missionCreator = FindObjectOfType<MissionCreator>();
 
-				if(missionCreator == null)
+				if(missionCreator == null) {
+					lockColisao = false;
 					return;
+				}
 
 				RaycastHit hit;
 				if( Physics.Linecast(cg.transform.position, pos, out hit, maskLayerValue)){

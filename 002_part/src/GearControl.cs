@@ -34,7 +34,7 @@ public class GearControl : MonoBehaviour {
 	
 		// The g key or changeState toggles only when no animation is running. changeState is
 		// cleared either way, so requests during an animation are lost.
-		if(Input.GetKey("g") && !animating || changeState && !animating)
+		if(Input.GetKeyDown("g") && !animating || changeState && !animating)
 		{
 			gearDown = !gearDown;
 			changeState = false;
@@ -54,7 +54,7 @@ public class GearControl : MonoBehaviour {
 			audio.Play();
 			animating = true;
 			animation.Play("Gear");
-			Invoke("Unblock",animation["Gear"].length);
+			Invoke("Unblock",animation["Gear"].length/animationSpeed);
 
 			if(wheels != null && wheels.Length > 0)
 			{

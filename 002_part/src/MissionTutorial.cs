@@ -306,6 +306,7 @@ public class MissionTutorial : MonoBehaviour
 			lblDescription.enabled = false;
 			handY = 0;
 			ctdTutorial = 0;
+			CancelInvoke("MoveHandDown");
 			InvokeRepeating("movingNiceJob", 0.02f, 0.02f);
 			CancelInvoke("turnDown");
 			Invoke("GoToMainMenu", 5);

@@ -211,7 +211,7 @@ public class NewApproachingVector : MonoBehaviour {
                 if(v.x >= endPoint.transform.position.x){
                     endWayInLine.transform.position = endPoint.transform.position;
                     endWayInLine.transform.rotation = endPoint.transform.rotation;
-                    endWayInLine.transform.position += endWayInLine.transform.right * (inLineDistance);
+                    endWayInLine.transform.position -= endWayInLine.transform.right * (inLineDistance);
                 }
             }
             else {
@@ -308,7 +308,7 @@ public class NewApproachingVector : MonoBehaviour {
                 // Waypoints are 300 apart, so a 4500-unit leg gives 15 steps. Turn steps are half
                 // the count, capped at 8, and halved again on the last three legs.
                 int qtdWays = (int)(distanceToNext / distance1);
-                int qtdTurns = qtdWays < 8 ? qtdWays / 2 : 8;
+                int qtdTurns = qtdWays < 16 ? qtdWays / 2 : 8;
                 qtdTurns = (index + 3) < lstGPSPoints.Length ? qtdTurns : qtdTurns / 2;
                 Vector3 vIni = lstGPSPoints[index].pos;
                 // Near the end of the array the look-ahead indices stop at the last point, so they

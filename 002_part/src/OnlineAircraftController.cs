@@ -66,7 +66,7 @@ public class OnlineAircraftController : MonoBehaviour {
 		// Adds 0 or 1, so the default of 3 becomes 3 or 4 aircraft.
 		numberOfOnlineAircrafts += Random.Range(0,2);
 		for (int i=0; i<numberOfOnlineAircrafts;i++) {
-			CreateOnlineAircraft(Random.Range(0,listOfAircrafts.Length-1));
+			CreateOnlineAircraft(Random.Range(0,listOfAircrafts.Length));
 		}
 	}
 }

@@ -157,10 +157,14 @@ public class ReplayManager : MonoBehaviour {
 
 		if (this.action == Action.play_forward) {
 			// Pressing play again while playing resets speed to 1. After pause it goes on where it
-			// stopped; after any other state (a finished replay too) it restarts the chunk in memory
-			// at its first sample.
+			// stopped; a finished replay starts again from its first chunk; after any other state it
+			// restarts the chunk in memory at its first sample.
 			if (oldAction == Action.play_forward) {
 				speed = 1;	
+			} else if (oldAction == Action.done)  {
+				replayFileIndex = 0;
+				loadReplay();
+				sampleIndex = 0;
 			} else if (oldAction != Action.pause)  {
 				sampleIndex = 0;
 			}

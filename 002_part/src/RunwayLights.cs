@@ -284,10 +284,11 @@ public class RunwayLights : MonoBehaviour {
 			if(i < limitGreen/2){
 				// The first half of the row extends outward to the left of the left edge line and
 				// the second half to the right. With d = 4 that gives x = -24 … -60 and 24 … 60.
-				// The starting position set above is overwritten on every pass.
-				newPosition = new Vector3(-distanceFromCenter - d*i - d, posY,0);
+				// The starting position set above is overwritten on every pass; z stays at the far
+				// end of the runway.
+				newPosition = new Vector3(-distanceFromCenter - d*i - d, posY,centerLight2.transform.localPosition.z);
 			}else{
-				newPosition = new Vector3(distanceFromCenter + d*(i - limitGreen/2) + d, posY,0);
+				newPosition = new Vector3(distanceFromCenter + d*(i - limitGreen/2) + d, posY,centerLight2.transform.localPosition.z);
 			}
 			GameObject temp = null;
 			if(quality == 0){

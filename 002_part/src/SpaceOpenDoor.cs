@@ -34,7 +34,7 @@ public class SpaceOpenDoor : MonoBehaviour {
 		
 		// Requests made during an animation are lost, because changeState is cleared on every
 		// frame that doesn't toggle.
-		if(Input.GetKey("h") && !animating || changeState && !animating)
+		if(Input.GetKeyDown("h") && !animating || changeState && !animating)
 		{
 			doorDown = !doorDown;
 			changeState = false;
@@ -52,9 +52,9 @@ public class SpaceOpenDoor : MonoBehaviour {
 			audio.Play();
 			animating = true;
 			animation.Play("DoorOn");
-			// The lock lasts clip length divided by animationTime. For example, a 2 s clip at
-			// speed 1 gives animationTime 2 and a 1 s lock.
-			Invoke("Unblock",animation["DoorOn"].length/animationTime);
+			// The lock lasts as long as the clip plays at animationSpeed. For example, a 2 s clip at
+			// speed 1 gives a 2 s lock.
+			Invoke("Unblock",animation["DoorOn"].length/animationSpeed);
 		}else{
 			changeState = false;
 		}	

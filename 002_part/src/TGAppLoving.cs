@@ -114,9 +114,8 @@ public class TGAppLoving : MonoBehaviour
     }
 
     /// <summary>
-    /// Events are matched by substring in this order, so an event containing both DISPLAYED and
-    /// DISPLAYEDINTER takes the DISPLAYED branch; the DISPLAYEDINTER branch below it is reached
-    /// only if DISPLAYED matches nothing.
+    /// Events are matched by substring in this order; the DISPLAYED branch leaves DISPLAYEDINTER to
+    /// its own branch below it.
     /// </summary>
     void onAppLovinEventReceived(string currentEvent)
     {
@@ -138,7 +137,7 @@ public class TGAppLoving : MonoBehaviour
             }
         }
 
-        else if (currentEvent.Contains("DISPLAYED"))
+        else if (currentEvent.Contains("DISPLAYED") && !currentEvent.Contains("DISPLAYEDINTER"))
         {
             // Only the first display is hidden, which undoes the hidden show done in SetupBanner.
             if (_firstBanner) {

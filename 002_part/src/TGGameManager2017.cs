@@ -190,7 +190,7 @@ public class TGGameManager2017 : MonoBehaviour {
         toAirportOriginal = TGGameManager2017.toAirport;
         #endregion
 
-        this.fromAirport = GameObject.Find(fromAirportName).transform.position;
+        this.fromAirport = GameObject.Find(fromAirport).transform.position;
         fromAirportOriginal = this.fromAirport;
 
 

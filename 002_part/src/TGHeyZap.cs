@@ -9,6 +9,9 @@ public class TGHeyZap : MonoBehaviour
     private static bool _isReadyInterstitial;
     private static bool _isReadyRewarded;
     private static bool _isReadyVideo;
+    // Set from "show" until "hide" or "failed": the ad is on screen.
+    private static bool _isShowingInterstitial;
+    private static bool _isShowingVideo;
     public static string app_id;
 
     static HZVideoAd.AdDisplayListener Video;
@@ -73,6 +76,7 @@ public class TGHeyZap : MonoBehaviour
                 if (adState.Equals("show"))
                 {
                     _isReadyVideo = false;
+                    _isShowingVideo = true;
                     // A new video is fetched as soon as one shows, so the next one can load while
                     // this one plays.
                     HZVideoAd.fetch("default");
@@ -82,6 +86,7 @@ public class TGHeyZap : MonoBehaviour
                 {
                     // Hide and click both report finished, so one view that is clicked and then
                     // hidden reports twice.
+                    _isShowingVideo = false;
                     TGMediation.InterstitialFinished();
                 }
                 if (adState.Equals("click"))
@@ -91,6 +96,7 @@ public class TGHeyZap : MonoBehaviour
                 if (adState.Equals("failed"))
                 {
                     _isReadyVideo = false;
+                    _isShowingVideo = false;
                     TGMediation.InterstitialFinished();
                 }
                 if (adState.Equals("available"))
@@ -100,8 +106,10 @@ public class TGHeyZap : MonoBehaviour
                 if (adState.Equals("fetched_failed"))
                 {
                     _isReadyVideo = false;
-                    // A failed fetch resumes the game, which undoes a pause from an earlier show.
-                    TGMediation.ResumeGame();
+                    // A failed fetch resumes the game, unless the video that asked for it is still
+                    // on screen: its hide resumes the game then.
+                    if (!_isShowingVideo)
+                        TGMediation.ResumeGame();
                 }
 
                 if (adState.Equals("audio_starting"))
@@ -129,11 +137,13 @@ public class TGHeyZap : MonoBehaviour
                 if (adState.Equals("show"))
                 {
                     _isReadyInterstitial = false;
+                    _isShowingInterstitial = true;
                     HZInterstitialAd.fetch("default");
                     TGMediation.PauseGame();
                 }
                 if (adState.Equals("hide"))
                 {
+                    _isShowingInterstitial = false;
                     TGMediation.InterstitialFinished();
                 }
                 if (adState.Equals("click"))
@@ -143,6 +153,7 @@ public class TGHeyZap : MonoBehaviour
                 if (adState.Equals("failed"))
                 {
                     _isReadyInterstitial = false;
+                    _isShowingInterstitial = false;
                     TGMediation.InterstitialFinished();
                 }
                 if (adState.Equals("available"))
@@ -152,7 +163,8 @@ public class TGHeyZap : MonoBehaviour
                 if (adState.Equals("fetched_failed"))
                 {
                     _isReadyInterstitial = false;
-                    TGMediation.ResumeGame();
+                    if (!_isShowingInterstitial)
+                        TGMediation.ResumeGame();
                 }
 
                 if (adState.Equals("audio_starting"))

@@ -114,8 +114,10 @@ public class TGMediation : MonoBehaviour
 	public static void RewardedFinished(bool earnedRewarded)
 	{
         Debug.Log("TGMediation RewardedFinished");
-        // The game resumes even when no reward was earned.
+        // The game resumes and the banner that PauseGame hid comes back even when no reward was
+        // earned.
         ResumeGame();
+        ShowBanner(true);
         if (earnedRewarded)
         {
             AddRewardCount(1);
@@ -125,10 +127,9 @@ public class TGMediation : MonoBehaviour
                 Debug.Log("TGMediation CALLING DELEGATE --> onRewardedFinished");
                 onRewardedFinish();
 
-                // Analytics and the banner run only when a listener is subscribed, but the count
-                // is added either way.
+                // Analytics run only when a listener is subscribed, but the count is added either
+                // way.
                 GAsendFuelEvent();
-                ShowBanner(true);
             }
         }
 	}

@@ -21,7 +21,7 @@ public class TGZoomButtons : TG_ACT_BUTTON {
 		if(terrain.transform.localScale.x + increment <= 1 && increment<0) {
 			return;	
 		}
-		if(terrain.transform.localScale.x - increment >= 6 && increment>0) {
+		if(terrain.transform.localScale.x + increment >= 6 && increment>0) {
 			return;	
 		}
 		terrain.transform.localScale = new Vector3( terrain.transform.localScale.x + increment, 

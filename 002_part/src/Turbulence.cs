@@ -51,7 +51,7 @@ public class Turbulence : MonoBehaviour {
 		
 		float y = (sig?-1:1) * plus;
 		
-		transform.localPosition = new Vector3(y , transform.localPosition.y + y, transform.localPosition.z);
+		transform.localPosition = new Vector3(transform.localPosition.x + y , transform.localPosition.y + y, transform.localPosition.z);
 		
 		Invoke("turbulence",timeToNextTubulence);
 		// The offset is undone after 0.2 s, which makes a short jolt.

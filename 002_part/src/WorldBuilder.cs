@@ -22,7 +22,8 @@ public class WBInstantiate : MonoBehaviour
             // Taken from the end, so pieces load newest first, one per LateUpdate.
             GameObject go = instantiateList[instantiateList.Count - 1];
 
-            if (go != null)
+            // A placeholder without a prefab of its name is dropped like a destroyed one.
+            if (go != null && Resources.Load(go.name, typeof(GameObject)) != null)
             {
                 GameObject inst = Instantiate(Resources.Load(go.name, typeof(GameObject))) as GameObject;
                 inst.transform.SetParent(go.transform, true);
@@ -30,10 +31,12 @@ public class WBInstantiate : MonoBehaviour
                 // material the water material is used.
                 Material mat = Resources.Load(go.name, typeof(Material)) as Material;
                 if (mat == null) mat = waterMaterial;
-                inst.GetComponent<MeshRenderer>().sharedMaterial = mat;
+                MeshRenderer meshRenderer = inst.GetComponent<MeshRenderer>();
+                if (meshRenderer != null) meshRenderer.sharedMaterial = mat;
             }
 
-            // Removed even when the placeholder was destroyed, so the queue keeps draining.
+            // Removed even when the placeholder was destroyed or had no prefab, so the queue keeps
+            // draining.
             instantiateList.Remove(go);
             if (gamecam == null)
                 gamecam = FindObjectOfType<TGGameCamera>();

@@ -44,7 +44,7 @@ public class ToolTests : GameTest
 		Transform[] airports = { Obj("A").transform, Obj("B", null, new Vector3(5000, 0, 0)).transform, Obj("C", null, new Vector3(0, 0, 5000)).transform };
 		OnlineAircraftController traffic = Obj("Traffic").AddComponent<OnlineAircraftController>();
 		traffic.listOfAirports = airports;
-		traffic.listOfAircrafts = new[] { "Cessna", "Jumbo", "NeverPicked" };
+		traffic.listOfAircrafts = new[] { "Cessna", "Jumbo" };
 		traffic.labelList = TextAssetOf("TG101\r\nTG202\r\nTG303\r\nTG404");
 
 		UnityHost.RunSeconds(0.9f);
