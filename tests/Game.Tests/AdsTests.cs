@@ -77,6 +77,18 @@ public class AdsTests : GameTest
 		// The video's or the interstitial's listener, told that the ad shows.
 		Assert.Equal(2, Count(log, "Listener | adState: show"));
 		Assert.Equal(1f, Time.timeScale);
+
+		// The next ad's fetch fails while this one is on screen: the game stays paused until it hides.
+		foreach (string listener in new[] { "Video", "Interstitial" })
+		{
+			Delegate report = (Delegate)typeof(TGHeyZap).GetField(listener, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			report.DynamicInvoke("show", "default");
+			report.DynamicInvoke("fetched_failed", "default");
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(AudioListener.pause);
+			report.DynamicInvoke("hide", "default");
+			Assert.Equal(1f, Time.timeScale);
+		}
 	}
 
 	[Fact]

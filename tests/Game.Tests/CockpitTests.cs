@@ -139,6 +139,7 @@ public class CockpitTests : GameTest
 		Step();
 		Assert.False(lever.gameObject.activeSelf);
 
+		Resources.Load<GameObject>("Aircraft/F-86 Saber").GetComponentInChildren<SpaceOpenDoor>().animation["DoorOn"].length = 3;
 		SpaceOpenDoor door = Fly("F-86 Saber").GetComponentInChildren<SpaceOpenDoor>();   // the F-86's own
 		lever = Find<OpenDoorController>();
 		Wire(lever, lever.clicked);
@@ -152,6 +153,9 @@ public class CockpitTests : GameTest
 		Press("h");
 		Assert.False(SpaceOpenDoor.doorDown);   // ignored while the door moves
 		RunSeconds(2);
+		Press("h");
+		Assert.False(SpaceOpenDoor.doorDown);   // its 3 s clip still plays
+		RunSeconds(1);
 		Press("h");   // the key and the lever both ask: one toggle
 		Assert.True(SpaceOpenDoor.doorDown);
 		Assert.Empty(Errors);
@@ -214,6 +218,9 @@ public class CockpitTests : GameTest
 	[Fact]
 	public void AircraftInfoSetsTheRollDampingOnce()
 	{
+		New<AircraftInfo>("Info");   // before any aircraft is in the scene
+		Step();
+		Assert.Empty(Errors);
 		Resources.Load<GameObject>("Aircraft/Cessna172").GetComponent<AircraftInfo>().rollwiseDamping = 2;
 		Aircraft aircraft = Fly();
 		Assert.Equal(2, aircraft.RollwiseDamping);

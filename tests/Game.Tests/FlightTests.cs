@@ -194,6 +194,9 @@ public class FlightTests : GameTest
 		Assert.True(File.Exists(Path.Combine(Folder, "Cessna1720.dat")));
 		string[] samples = File.ReadAllLines(Path.Combine(Folder, "Cessna1720_0.dat"));
 		Assert.Equal(1, samples.Count(line => line.Split('#')[7] == "1"));
+		// A second chunk, as a longer flight writes one each 1500 samples: the same flight 1000 m east.
+		File.WriteAllText(Path.Combine(Folder, "Cessna1720_1.dat"), string.Concat(samples.Where(line => line.Split('#')[7] == "0")
+			.Select(line => (float.Parse(line.Split('#')[0]) + 1000).ToString("0.00") + line.Substring(line.IndexOf('#')) + "\r")));
 
 		Load("MainMenu");
 		Assert.NotNull(GameObject.Find("ButtonViewReplay"));
@@ -215,10 +218,10 @@ public class FlightTests : GameTest
 		Touch("ButtonPlay");
 		UnityHost.RunFrames(6);
 		Assert.True(plane.transform.position.x > paused.x);   // goes on, not back to the start
-		UnityHost.RunFrames(400);   // to the end; Play then starts it again
+		UnityHost.RunFrames(800);   // to the end; Play then starts it again
 		Touch("ButtonPlay");
 		UnityHost.RunFrames(3);
-		Assert.Equal(float.Parse(samples[0].Split('#')[0]), plane.transform.position.x, 2);   // its first sample
+		Assert.Equal(float.Parse(samples[0].Split('#')[0]), plane.transform.position.x, 2);   // its first chunk's first sample
 		Touch("ButtonMainMenu");
 		UnityHost.RunFrames(10);
 		Assert.Equal("MainMenu", UnityHost.LoadedLevel);

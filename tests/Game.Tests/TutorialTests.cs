@@ -83,6 +83,12 @@ public class TutorialTests : GameTest
 		Aircraft aircraft = Find<Aircraft>();
 		aircraft.transform.position += Vector3.up * 10;
 		RunSeconds(0.5f);
+		WheelCollider wheel = aircraft.GetComponentInChildren<WheelCollider>();
+		wheel.isGrounded = true;
+		aircraft.gameObject.SendMessage("OnCollisionEnter", new Collision());   // a landing: no crash
+		RunSeconds(0.2f);
+		Assert.Equal("Tutorial", LoadedLevel);
+		wheel.isGrounded = false;
 		aircraft.gameObject.SendMessage("OnCollisionEnter", new Collision());   // no wheel on the ground
 		RunSeconds(10.2f);
 		Assert.Equal("MainMenu", PlayerPrefs.GetString("TO_LOAD"));

@@ -104,6 +104,8 @@ public class WorldTests : GameTest
 		// on, to half of a small aircraft's 2000 ft; it ends at Northfield's "18".
 		Near(End("Bayport", "09"), route[0].pos);
 		Near(new Vector3(-4000, 304.8f, 0), route[1].pos);
+		// The lateral leg on the side that the route comes from: west of Northfield, 9000 m beyond it.
+		Near(new Vector3(-3000, 304.8f, 30000), route[3].pos);
 		Near(End("Northfield", "18"), route[6].pos);
 		Positioning[] points = NewApproachingVector.lstPositions.TakeWhile(p => p != null).ToArray();
 		Assert.True(points.Length > 100);
@@ -199,6 +201,9 @@ public class WorldTests : GameTest
 		// 100 edge pairs, 98 centre lights, 2 x 46 threshold and end lights, 2 x 20 strobes; the
 		// two lead strobes go to the parent.
 		Assert.Equal(430, lights.transform.childCount);
+		// The green bars outside the edge lines: landing at the threshold, takeoff at the far end.
+		foreach (float z in new[] { 0f, 1485f })
+			Assert.Equal(20, lights.transform.Cast<Transform>().Count(t => System.Math.Round(t.localPosition.z) == z && Mathf.Abs(t.localPosition.x) > 20));
 		Assert.Equal(3, airport.childCount);
 		Assert.NotNull(lights.GetComponent<CombineChildren>());
 		UnityHost.RunSeconds(0.1f);
@@ -521,13 +526,15 @@ public class WorldTests : GameTest
 		Prefab<MeshRenderer>("Tile B");
 		UnityHost.Step();
 		Transform root = camera.transform;
-		GameObject a = builder.InstantiateNewTerrain(root, "WorldTests/Tile A"), b = builder.InstantiateNewTerrain(root, "WorldTests/Tile B");
+		GameObject a = builder.InstantiateNewTerrain(root, "WorldTests/Tile A");
+		builder.InstantiateNewTerrain(root, "WorldTests/No such tile");
+		GameObject b = builder.InstantiateNewTerrain(root, "WorldTests/Tile B");
 		UnityHost.Step();
 		Assert.Equal("Tile B(Clone)", b.transform.GetChild(0).name);
 		Assert.Equal(0, a.transform.childCount);
-		UnityHost.Step();
+		UnityHost.RunFrames(2);   // the tile without art is passed over
 		Assert.Equal("Tile A", a.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.name);
-		Assert.Equal(1200, camera.farClipPlane);
+		Assert.Equal(1300, camera.farClipPlane);
 		UnityHost.RunFrames(200);
 		Assert.Equal(20000, camera.farClipPlane);
 	}
