@@ -69,10 +69,10 @@ public class CockpitCam : AircraftCamera
 			// Each engine's own pitches are kept, to be restored to it.
 			pitchIdle = new float[engines.Length];
 			pitchMaxRPM = new float[engines.Length];
-			foreach (Engine engine in engines)
+			for (int i = 0; i < engines.Length; i++)
 			{
-				pitchIdle[System.Array.IndexOf(engines, engine)] = engine.PitchAtIdleRPM;
-				pitchMaxRPM[System.Array.IndexOf(engines, engine)] = engine.PitchAtMaxRPM;
+				pitchIdle[i] = engines[i].PitchAtIdleRPM;
+				pitchMaxRPM[i] = engines[i].PitchAtMaxRPM;
 			}
 			changeSound = true;
 			
@@ -250,8 +250,9 @@ public class CockpitCam : AircraftCamera
 			}
 			else
 			{
-				engine.PitchAtIdleRPM = pitchIdle[System.Array.IndexOf(engines, engine)];
-				engine.PitchAtMaxRPM = pitchMaxRPM[System.Array.IndexOf(engines, engine)];
+				int i = System.Array.IndexOf(engines, engine);
+				engine.PitchAtIdleRPM = pitchIdle[i];
+				engine.PitchAtMaxRPM = pitchMaxRPM[i];
 			}
 		}
 	}

@@ -66,10 +66,10 @@ public class EvneroCam : AircraftCamera {
 			// Each engine's own pitches are kept, to be restored to it.
 			pitchIdle = new float[engines.Length];
 			pitchMaxRPM = new float[engines.Length];
-			foreach (Engine engine in engines)
+			for (int i = 0; i < engines.Length; i++)
 			{
-				pitchIdle[System.Array.IndexOf(engines, engine)] = engine.PitchAtIdleRPM;
-				pitchMaxRPM[System.Array.IndexOf(engines, engine)] = engine.PitchAtMaxRPM;
+				pitchIdle[i] = engines[i].PitchAtIdleRPM;
+				pitchMaxRPM[i] = engines[i].PitchAtMaxRPM;
 			}
 			changeSound = true;
 			
@@ -247,8 +247,9 @@ public class EvneroCam : AircraftCamera {
 			}
 			else
 			{
-				engine.PitchAtIdleRPM = pitchIdle[System.Array.IndexOf(engines, engine)];
-				engine.PitchAtMaxRPM = pitchMaxRPM[System.Array.IndexOf(engines, engine)];
+				int i = System.Array.IndexOf(engines, engine);
+				engine.PitchAtIdleRPM = pitchIdle[i];
+				engine.PitchAtMaxRPM = pitchMaxRPM[i];
 			}
 		}
 	}

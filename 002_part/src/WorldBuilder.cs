@@ -23,9 +23,10 @@ public class WBInstantiate : MonoBehaviour
             GameObject go = instantiateList[instantiateList.Count - 1];
 
             // A placeholder without a prefab of its name is dropped like a destroyed one.
-            if (go != null && Resources.Load(go.name, typeof(GameObject)) != null)
+            Object prefab = go != null ? Resources.Load(go.name, typeof(GameObject)) : null;
+            if (prefab != null)
             {
-                GameObject inst = Instantiate(Resources.Load(go.name, typeof(GameObject))) as GameObject;
+                GameObject inst = Instantiate(prefab) as GameObject;
                 inst.transform.SetParent(go.transform, true);
                 // The prefab and the material share the placeholder's name. Without a matching
                 // material the water material is used.
