@@ -1,5 +1,5 @@
 // Stand-in for the Unibill store plugin (a billing service that is not rebuilt): one item of
-// the store inventory (002_part/Resources/unibillInventory.json.txt), as the store lists it.
+// the store inventory (Resources/unibillInventory.json.txt), as the store lists it.
 
 public class PurchasableItem {
 	public string Id { get; internal set; }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (headless): Resources and TextAsset. A path answers, in this order, the
-// prefab or asset the host registered (UnityHost.RegisterPrefab), a file of 002_part/Resources as a
+// prefab or asset the host registered (UnityHost.RegisterPrefab), a file of Resources/ as a
 // TextAsset (the file's name less its last extension is the path), and for a form that asks for a
 // type, a blank object of that type (missing art); else null.
 using System;
@@ -94,14 +94,14 @@ namespace UnityEngine
             return null;
         }
 
-        // The folder 002_part/Resources, found upwards from the program's folder or the current one.
+        // The folder Resources, found upwards from the program's folder or the current one.
         static string Root()
         {
             if (root != null) return root;
             foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
                 for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                 {
-                    string candidate = Path.Combine(d.FullName, "002_part", "Resources");
+                    string candidate = Path.Combine(d.FullName, "Resources");
                     if (Directory.Exists(candidate)) return root = candidate;
                 }
             return null;
