@@ -18,8 +18,8 @@ public class ActiveRotationArea : MonoBehaviour {
 	private Ray ray;
 	private RaycastHit raycastHit;
 	private bool mouseDown;
-	private float touchStarX;
-	private float touchStarY;
+	private float touchStartX;
+	private float touchStartY;
 	private float currentRotationSpeed;
 	private Vector3 startPositionCamera;
 	private float deltaX;
@@ -38,11 +38,11 @@ public class ActiveRotationArea : MonoBehaviour {
 		    raycastHit.transform ==  gameObject.transform) {
 			
 			if (!mouseDown) {
-				touchStarX = point.x;
-				touchStarY = point.y;
+				touchStartX = point.x;
+				touchStartY = point.y;
 			} else {
-				deltaX = touchStarX - point.x;
-				deltaY = touchStarY - point.y;
+				deltaX = touchStartX - point.x;
+				deltaY = touchStartY - point.y;
 				// Both offsets are clamped to plus or minus maxRotationSpeed, which caps drag
 				// speed.
 				if(deltaX > maxRotationSpeed){
@@ -145,9 +145,9 @@ public class ActiveRotationArea : MonoBehaviour {
 
 			// Only the camera's height may change. Its x and z are forced back to the values saved
 			// in reset.
-			rotationCamera.transform.transform.localPosition = new Vector3(
+			rotationCamera.transform.localPosition = new Vector3(
 				startPositionCamera.x,
-				rotationCamera.transform.transform.localPosition.y,
+				rotationCamera.transform.localPosition.y,
 				startPositionCamera.z
 			);
 

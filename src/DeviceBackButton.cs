@@ -12,7 +12,7 @@ public class DeviceBackButton : MonoBehaviour {
 	public string functionTarget;	
 	private bool blocked = false;
 	
-	private void performAcition () {
+	private void performAction () {
 
 		switch (action) {
 			case Action.exit:
@@ -39,7 +39,7 @@ public class DeviceBackButton : MonoBehaviour {
 			// is released.
 			if (Input.GetKey(KeyCode.Escape) && blocked == false) {
 				blocked = true;
-				performAcition();
+				performAction();
 			} else if (Input.GetKey(KeyCode.Escape) == false) {
 				blocked = false;				
 			}

@@ -11,10 +11,10 @@ public class DisableUnityFSFromPrefab : MonoBehaviour {
             Debug.Log(info.gameObject.name+" Categoria: " + info.aircraftGroup);
         }
 
-        foreach (Aircraft lae in lstAircraft)
+        foreach (Aircraft craft in lstAircraft)
         {
-            Transform model = lae.transform.FindChild("Model");
-            model.parent = lae.transform.parent;
+            Transform model = craft.transform.FindChild("Model");
+            model.parent = craft.transform.parent;
             model.gameObject.SetActive(true);
 
 			JetEngineManager[] jetsConfigToRemove = model.GetComponentsInChildren<JetEngineManager>();

@@ -63,18 +63,16 @@ public class MissionTutorial : MonoBehaviour
 		Application.targetFrameRate = 60;
 		Resources.UnloadUnusedAssets();
 		ArrayList missions = MissionGenerator.loadMissionFile();
-		int planeOnDev = planeOnDevelopment;
 		// planeOnDevelopment indexes the list from the mission file, and the tutorial always uses
 		// that plane's mission at index 1.
-		MissionPlane m = (MissionPlane)missions[planeOnDev];
+		MissionPlane missionPlane = (MissionPlane)missions[planeOnDevelopment];
 		
-		int idxMissionG = 1;
-		Mission lc = (Mission)m.missions[idxMissionG];
+		Mission tutorialMission = (Mission)missionPlane.missions[1];
 		
 		planeToSpawn = (GameObject)Resources.Load("Aircraft/Cessna172");
 		// This sets point, so it must run before point is read below. If no waypoint matches,
 		// point stays null and reading its transform throws.
-		loadMissionInfo(lc);
+		loadMissionInfo(tutorialMission);
 		LoadingManager load = this.gameObject.GetComponent<LoadingManager>();
 		load.firstThingsFirst();
 		Quaternion quaternionWayPoint = point.transform.rotation;
@@ -325,9 +323,8 @@ public class MissionTutorial : MonoBehaviour
 		mission = mission_;
 		MissionGenerator.setCurrentMission(mission);
 		
-		int equals_set = 1;
-		// The weather is set to 1 here whatever the mission holds.
-		TimeOfTheDay.wheater = equals_set;
+		// The weather is set to some clouds here whatever the mission holds.
+		TimeOfTheDay.wheater = TimeOfTheDay.WHEATER_SOME_CLOUDS;
 		
 		string missionInfo = mission.missionPlane.prefabName;
 		missionInfo = missionInfo + " InitAt: " + mission.aeroportoInicial;
@@ -336,7 +333,6 @@ public class MissionTutorial : MonoBehaviour
 		missionInfo = missionInfo + " Landing Runway: " + mission.landingRunway;
 		Debug.Log ("Mission: " + missionInfo);
 		
-		MissionGenerator missionGenerator = this.gameObject.GetComponent(typeof(MissionGenerator)) as MissionGenerator;
 		lstAirports = this.gameObject.GetComponentsInChildren<Airport>();
 		Airport initAt = null;
 		foreach (Airport ap in lstAirports) {

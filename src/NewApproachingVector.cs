@@ -283,7 +283,7 @@ public class NewApproachingVector : MonoBehaviour {
             endWayInLine.transform.rotation = lstGPSPoints[1].rot;
 
             if(debug){
-                var aaa = new GameObject("000 WaypointsLine"); lineRenderer = aaa.AddComponent<LineRenderer>();
+                var lineObject = new GameObject("000 WaypointsLine"); lineRenderer = lineObject.AddComponent<LineRenderer>();
                 lineRenderer.material = new Material(Shader.Find("Self-Illumin/Diffuse"));
                 lineRenderer.material.color = Color.red;
                 lineRenderer.SetWidth(100f, 100f);
@@ -296,7 +296,7 @@ public class NewApproachingVector : MonoBehaviour {
             }
 
             //create intermediary way points.
-            float distance1 = 300f; 
+            float waypointSpacing = 300f; 
 
             index = 1;
 
@@ -307,7 +307,7 @@ public class NewApproachingVector : MonoBehaviour {
                 distanceToNext = Vector3.Distance(transform.position, lstGPSPoints[index].pos);
                 // Waypoints are 300 apart, so a 4500-unit leg gives 15 steps. Turn steps are half
                 // the count, capped at 8, and halved again on the last three legs.
-                int qtdWays = (int)(distanceToNext / distance1);
+                int qtdWays = (int)(distanceToNext / waypointSpacing);
                 int qtdTurns = qtdWays < 16 ? qtdWays / 2 : 8;
                 qtdTurns = (index + 3) < lstGPSPoints.Length ? qtdTurns : qtdTurns / 2;
                 Vector3 vIni = lstGPSPoints[index].pos;
@@ -320,30 +320,26 @@ public class NewApproachingVector : MonoBehaviour {
                 endWayInLine.transform.LookAt(vPlus1);
                 transform.LookAt(endWayInLine.transform);
 
-                // This angle is between two position vectors taken from the origin, not along the
-                // route. It is computed here but never read.
-                float angleRotation = Vector3.Angle(lstGPSPoints[index].pos, vPlus1);
-
                 for (int i = 0; i < qtdWays; i++) {
                     // Only the last qtdTurns steps of a leg pull the target ahead and sideways,
                     // which rounds the corner into the next leg.
                     if(i > (qtdWays-qtdTurns) && (index + 1) < lstGPSPoints.Length){
                         float d = (i + 2) - (qtdWays - qtdTurns);
-                        endWayInLine.transform.position += endWayInLine.transform.forward * ((distance1 * 0.5f) * d);                        
+                        endWayInLine.transform.position += endWayInLine.transform.forward * ((waypointSpacing * 0.5f) * d);                        
                        
                         // Both z branches run the same code. Only whether vIni.x < vPlus2.x picks
                         // the side of the offset.
                         if(vIni.z < vPlus2.z){
                             if(vIni.x < vPlus2.x){
-                                endWayInLine.transform.position += endWayInLine.transform.right * ((distance1 * 0.1f) * d);
+                                endWayInLine.transform.position += endWayInLine.transform.right * ((waypointSpacing * 0.1f) * d);
                             }else{
-                                endWayInLine.transform.position -= endWayInLine.transform.right * ((distance1 * 0.1f) * d);
+                                endWayInLine.transform.position -= endWayInLine.transform.right * ((waypointSpacing * 0.1f) * d);
                             }
                         }else{
                             if(vIni.x < vPlus2.x){
-                                endWayInLine.transform.position += endWayInLine.transform.right * ((distance1 * 0.1f) * d);
+                                endWayInLine.transform.position += endWayInLine.transform.right * ((waypointSpacing * 0.1f) * d);
                             }else{
-                                endWayInLine.transform.position -= endWayInLine.transform.right * ((distance1 * 0.1f) * d);
+                                endWayInLine.transform.position -= endWayInLine.transform.right * ((waypointSpacing * 0.1f) * d);
                             }
                         }
 
@@ -356,22 +352,22 @@ public class NewApproachingVector : MonoBehaviour {
                     }   
 
                     if(debug){
-                        var qqq = new GameObject("000 line"); var chef = qqq.AddComponent<LineRenderer>();
-                        chef.material = new Material(Shader.Find("Self-Illumin/Diffuse"));
-                        chef.material.color = (index % 2 != 0) ? Color.blue : Color.yellow;
-                        chef.SetWidth(20f, 20f);
-                        chef.SetVertexCount(2);
-                        chef.useWorldSpace = false;
-                        chef.SetPosition(0, transform.position);
-                        // Each step aims at the shifted target and advances exactly distance1. The
+                        var segmentObject = new GameObject("000 line"); var segmentLine = segmentObject.AddComponent<LineRenderer>();
+                        segmentLine.material = new Material(Shader.Find("Self-Illumin/Diffuse"));
+                        segmentLine.material.color = (index % 2 != 0) ? Color.blue : Color.yellow;
+                        segmentLine.SetWidth(20f, 20f);
+                        segmentLine.SetVertexCount(2);
+                        segmentLine.useWorldSpace = false;
+                        segmentLine.SetPosition(0, transform.position);
+                        // Each step aims at the shifted target and advances exactly waypointSpacing. The
                         // waypoint recorded is the cursor's position, not the target's.
                         transform.LookAt(endWayInLine.transform);
-                        transform.position += transform.forward * distance1;
+                        transform.position += transform.forward * waypointSpacing;
                         createWayPoint();
-                        chef.SetPosition(1, endWayInLine.transform.position);
+                        segmentLine.SetPosition(1, endWayInLine.transform.position);
                     }else{
                         transform.LookAt(endWayInLine.transform);
-                        transform.position += transform.forward * distance1;
+                        transform.position += transform.forward * waypointSpacing;
                         createWayPoint();
                     }
                 }
@@ -429,14 +425,14 @@ public class NewApproachingVector : MonoBehaviour {
         }
         ctdUtil++;
         if(ctdUtil % 2 == 0){
-	        float dist = 99999f;
+	        float nearestDistance = 99999f;
 			for(int i = 0; i < indCreation; i++){
 				Positioning positioning = lstPositions[i];
 				
-				float dist1 = Vector3.Distance(aircraft.transform.position, positioning.pos);
+				float distance = Vector3.Distance(aircraft.transform.position, positioning.pos);
 				
-				if(dist1 < dist){
-					dist = dist1;
+				if(distance < nearestDistance){
+					nearestDistance = distance;
 					visibleIndice = i;
 					// Every point that becomes the running minimum during the scan is marked state
 					// 1, not only the final nearest one.
@@ -448,7 +444,6 @@ public class NewApproachingVector : MonoBehaviour {
 		// nearest 95, it starts at 100 - 15 - 1 = 84.
 		visibleIndice = (visibleIndice + lstWaypoints.Length) < indCreation ? visibleIndice : ((indCreation - lstWaypoints.Length) - 1);
 		visibleIndice = visibleIndice > 0 ? visibleIndice : 0;
-		int maisUm = ((visibleIndice + 1) < indCreation) ?  visibleIndice + 1 : indCreation - 1;
 		
 		for(int i = 0; i < lstWaypoints.Length; i++){
 			// Slots with no waypoint behind them are parked below the scene.
@@ -475,12 +470,12 @@ public class NewApproachingVector : MonoBehaviour {
     /// Spawns a labelled marker only in debug mode. The "000" prefix sorts these objects to the top
     /// by name.
     /// </summary>
-    private void InstantiateHelper(Positioning p, string name) {
+    private void InstantiateHelper(Positioning p, string label) {
         	if(!debug){
         		return;
         	}
-            GameObject helper1 = (GameObject)Instantiate(helper, p.pos, p.rot);
-            helper1.name = "000" + p.indice + " " + name;
+            GameObject marker = (GameObject)Instantiate(helper, p.pos, p.rot);
+            marker.name = "000" + p.indice + " " + label;
     }
 
 }

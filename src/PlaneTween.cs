@@ -46,14 +46,14 @@ public class PlaneTween : MonoBehaviour {
 	}
 
 	void RemoveUnusedScripts(){
-		((ShadowManager)airplane.transform.FindChild ("Shadow").GetComponent<ShadowManager> ()).enabled = false;
+		airplane.transform.FindChild ("Shadow").GetComponent<ShadowManager> ().enabled = false;
 
 		if (airplane.GetComponentInChildren<GearControl> () != null) {
-			(airplane.GetComponentInChildren<GearControl> ()).enabled = false;
+			airplane.GetComponentInChildren<GearControl> ().enabled = false;
 		}
 
 		if (airplane.GetComponentInChildren<SmokeManager> () != null) {
-			(airplane.GetComponentInChildren<SmokeManager> ()).enabled = false;
+			airplane.GetComponentInChildren<SmokeManager> ().enabled = false;
 		}
 	}
 }

@@ -39,13 +39,13 @@ public class ShadowManager : MonoBehaviour {
 		float y = 50;
 		
 		// coordenada temporaria
-		float size = ((x / maxHeight) * y);
+		float offset = ((x / maxHeight) * y);
 		
 		transform.eulerAngles = new Vector3(90, aircraft.transform.eulerAngles.y, aircraft.transform.eulerAngles.z);
 		
 		// The shadow sits on the ground plane (y = 0) and shifts by altitude/2 on x and z, e.g. 50
 		// units at altitude 100.
-		transform.position = new Vector3( aircraft.transform.position.x + size + firstPosition.x , 0  , aircraft.transform.position.z  + size + firstPosition.z);
+		transform.position = new Vector3( aircraft.transform.position.x + offset + firstPosition.x , 0  , aircraft.transform.position.z  + offset + firstPosition.z);
 		
 		float sizeMulti = 2f;
 		

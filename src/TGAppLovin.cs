@@ -4,7 +4,7 @@ using UnityEngine;
 /// Static wrapper around the AppLovin plugin; one listener object receives the SDK's string events
 /// and turns them into ready flags and game callbacks.
 /// </summary>
-public class TGAppLoving : MonoBehaviour
+public class TGAppLovin : MonoBehaviour
 {
     public static bool initialized;
     private static bool _isReadyInterstitial;
@@ -28,14 +28,14 @@ public class TGAppLoving : MonoBehaviour
                     Debug.Log("TGMediation AppLovingAds = SETUP");
                 }
                 initialized = true;
-                var o = new GameObject("TGAppLovinListener");
-                DontDestroyOnLoad(o);
-                o.AddComponent<TGAppLoving>();
+                var listener = new GameObject("TGAppLovinListener");
+                DontDestroyOnLoad(listener);
+                listener.AddComponent<TGAppLovin>();
                 AppLovin.SetSdkKey(app_id);
                 AppLovin.InitializeSdk();
                 // The listener is registered by object name, so the GameObject must keep this name
                 // and survive scene loads for events to arrive.
-                AppLovin.SetUnityAdListener(o.name);
+                AppLovin.SetUnityAdListener(listener.name);
             }
         }
     }
