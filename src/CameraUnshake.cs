@@ -29,11 +29,6 @@ public class CameraUnshake : MonoBehaviour {
 			return;
 		}
 
-
-
-		Transform target = aircraft.transform;
-
-
 		// position
 		transform.position = aircraft.transform.position;
 		

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Adjusts a camera's viewport rect by a vertical offset that scales with the
-/// screen's aspect ratio relative to 16:9.
+/// screen's aspect offsetY relative to 16:9.
 /// </summary>
 public class FixCameraViewport : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class FixCameraViewport : MonoBehaviour
     /// <summary>
     /// Called once when the script initializes.  Sets the camera's rect so that
     /// its vertical position is offset in proportion to the screen's aspect
-    /// ratio compared with 16:9.
+    /// offsetY compared with 16:9.
     /// </summary>
     void Start()
     {
@@ -24,8 +24,8 @@ public class FixCameraViewport : MonoBehaviour
         float offsetVertical = 0.16f;
         // A 16:9 screen gives exactly 0.16; a 2560x1080 screen gives about 0.16 * 2.37 / 1.78 ≈
         // 0.21.
-        float ratio = offsetVertical * (screenRatio / canvasRatio);
+        float offsetY = offsetVertical * (screenRatio / canvasRatio);
         // Rect takes (x, y, width, height) in normalized screen coordinates.
-        myCamera.rect = new Rect(0f, ratio, 1f, 1f);
+        myCamera.rect = new Rect(0f, offsetY, 1f, 1f);
     }
 }

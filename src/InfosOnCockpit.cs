@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class InfosOnCockpit : MonoBehaviour {
-	private Aircraft aicraft;
+	private Aircraft aircraft;
 	public UILabel lblInfos;
 	bool hasCockpit;
 	void Start () {
@@ -12,24 +12,23 @@ public class InfosOnCockpit : MonoBehaviour {
 
 	public void atualizarInformacoes()
 	{
-		if (!aicraft) 
+		if (!aircraft) 
 		{
-			aicraft = FindObjectOfType<Aircraft> ();
-			if (aicraft != null) {
-				AircraftInfo _iaircraft = aicraft.GetComponent<AircraftInfo> ();
-				if (_iaircraft != null) {
-					hasCockpit = _iaircraft.hasCockpit;
+			aircraft = FindObjectOfType<Aircraft> ();
+			if (aircraft != null) {
+				AircraftInfo aircraftInfo = aircraft.GetComponent<AircraftInfo> ();
+				if (aircraftInfo != null) {
+					hasCockpit = aircraftInfo.hasCockpit;
 				}
 			}
 		} else {
-			float knots = aicraft.GetAirspeedKnots ();
+			float knots = aircraft.GetAirspeedKnots ();
 			// 1 knot is 1.852 km/h; 100 knots gives 185.2 km/h and about 115 mph.
 			float kmh = knots * 1.852f;
 			float mph = kmh * 0.621f;
-			float altitude = aicraft.GetAltitude ();
-			float direction = aicraft.transform.localEulerAngles.y;
-			string infoString = "Speed: "+ ((int) mph) +"mph | "+ ((int)kmh) +"kmh | Altitude: "+ ((int) altitude) +" ft Direction: "+ ((int) direction) +"'" ;
-			lblInfos.text = infoString;
+			float altitude = aircraft.GetAltitude ();
+			float direction = aircraft.transform.localEulerAngles.y;
+			lblInfos.text = "Speed: "+ ((int) mph) +"mph | "+ ((int)kmh) +"kmh | Altitude: "+ ((int) altitude) +" ft Direction: "+ ((int) direction) +"'" ;
 
 			// Shown only when the aircraft reports a cockpit and the cockpit camera is active;
 			// with no AircraftInfo, hasCockpit stays false.

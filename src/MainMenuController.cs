@@ -75,7 +75,7 @@ public class MainMenuController : MonoBehaviour {
 
     private int indexPreview;
 
-    private ChildrenList gridChildreanList;
+    private ChildrenList gridChildrenList;
 
     private bool lockedPack = false;
     private bool lockedAircraft = false;
@@ -108,32 +108,28 @@ public class MainMenuController : MonoBehaviour {
     {
         if (arrayListOfMissionPlane != null)
         {
-            for (int i = 0; i < gridChildreanList.listOfTransform.Length; i++)
+            for (int i = 0; i < gridChildrenList.listOfTransform.Length; i++)
             {
-                Transform transform = gridChildreanList.listOfTransform[i];
+                Transform slot = gridChildrenList.listOfTransform[i];
 
                 // The second bound stops the loop when the grid has more children than there are
                 // loaded aircraft.
                 if ((i >= NUMBER_OF_PACKS) && ((i - NUMBER_OF_PACKS) < arrayListOfMissionPlane.Count))
                 {
                     
-                    UISprite iconSprite = transform.GetComponent<UISprite>();
+                    UISprite iconSprite = slot.GetComponent<UISprite>();
 
-                    MissionPlane aircraft = null;
-
-                    int index = i - NUMBER_OF_PACKS;
-
-                    aircraft = (MissionPlane)arrayListOfMissionPlane[index];                 
+                    MissionPlane aircraft = (MissionPlane)arrayListOfMissionPlane[i - NUMBER_OF_PACKS];
 
                     iconSprite.spriteName = aircraft.prefabName + "_icon";
 
-                    showOwnLabel(transform, aircraft);
+                    showOwnLabel(slot, aircraft);
                 }
                 else
                 {
                     // Slots below NUMBER_OF_PACKS always have this sprite enabled. Their sprite
                     // name then switches between owned and buy-pack art.
-                    UISprite ownAircraftSprite = transform.FindChild(OWN_AIRCRAFT).GetComponent<UISprite>();
+                    UISprite ownAircraftSprite = slot.FindChild(OWN_AIRCRAFT).GetComponent<UISprite>();
 
                     ownAircraftSprite.enabled = true;
 
@@ -283,7 +279,7 @@ public class MainMenuController : MonoBehaviour {
     {
         PurchaseCamera.enabled = false;
 
-        gridChildreanList = grid.GetComponent<ChildrenList>();
+        gridChildrenList = grid.GetComponent<ChildrenList>();
 
         // currentAircraftIndex is static, so it survives scene reloads. On the first load it is -1
         // and becomes 1. On later loads it is read back from the saved selection.
@@ -302,13 +298,13 @@ public class MainMenuController : MonoBehaviour {
         // The list is expected to be non-empty. When its first entry is "Cessna172", the entry at
         // position 14 is moved to the front, so the list needs at least 15 entries in that case.
         // Every later index into this list depends on this reordering.
-        MissionPlane firstMission = (MissionPlane)arrayListOfMissionPlane[0];
+        MissionPlane firstPlane = (MissionPlane)arrayListOfMissionPlane[0];
 
-        if (firstMission.prefabName == "Cessna172")
+        if (firstPlane.prefabName == "Cessna172")
         {
-            firstMission = (MissionPlane)arrayListOfMissionPlane[14];
+            firstPlane = (MissionPlane)arrayListOfMissionPlane[14];
             arrayListOfMissionPlane.RemoveAt(14);
-            arrayListOfMissionPlane.Insert(0, firstMission);
+            arrayListOfMissionPlane.Insert(0, firstPlane);
         }
         
         // The order matters here. The grid must be filled before the click handler runs. The click
@@ -329,8 +325,8 @@ public class MainMenuController : MonoBehaviour {
         // Otherwise, the banner and interstitial are requested.
         if ((!TGMediation.ShouldShowAds()) && (buttonRemoveADs != null))
         {
-            UISprite sp = buttonRemoveADs.transform.FindChild(MainMenuController.OWN_AIRCRAFT).GetComponent<UISprite>();
-            sp.enabled = true;
+            UISprite ownedSprite = buttonRemoveADs.transform.FindChild(MainMenuController.OWN_AIRCRAFT).GetComponent<UISprite>();
+            ownedSprite.enabled = true;
         }
         else
             if (PlayerPrefs.GetString("TO_LOAD") != null)
@@ -352,7 +348,7 @@ public class MainMenuController : MonoBehaviour {
     private void setScrollViewPosition()
     {
         // Aircraft index to grid child. For example, aircraft 3 is child 3 + 7 = 10.
-        gridChildreanList.listOfTransform[currentAircraftIndex + NUMBER_OF_PACKS].SendMessage("OnClick");
+        gridChildrenList.listOfTransform[currentAircraftIndex + NUMBER_OF_PACKS].SendMessage("OnClick");
     }
 
     public void onButtonRestoreClicked()
@@ -491,9 +487,7 @@ public class MainMenuController : MonoBehaviour {
         spritePreview.spriteName = currentMission.aeroportoFinal.ToLower();
 
         // Only the displayed text changes. The aircraft's stored name is left as is.
-        string newLabelName = currentMissionPlane.name.ToUpper().Replace("FIGHTER-86", "SPACE BUS");
-
-        labelPlaneName.text = newLabelName;
+        labelPlaneName.text = currentMissionPlane.name.ToUpper().Replace("FIGHTER-86", "SPACE BUS");
         
         labelMissionDescription.text = 
             "Fly your " + currentMissionPlane.name + " aircraft. Take off from " + currentMission.aeroportoInicial + 
@@ -557,16 +551,15 @@ public class MainMenuController : MonoBehaviour {
             planeToSpawn = (GameObject)Resources.Load("Aircraft/" + currentMissionPlane.prefabName);                              
             
             // The prefab is spawned far away so that it is out of view while it is taken apart.
-            GameObject g = (GameObject)Instantiate(planeToSpawn, new Vector3(9999, 9999, 9999), Quaternion.identity);
+            GameObject spawnedAircraft = (GameObject)Instantiate(planeToSpawn, new Vector3(9999, 9999, 9999), Quaternion.identity);
             
-            Engine[] engines = g.GetComponentsInChildren<Engine>();
-            string a = "Model";
+            Engine[] engines = spawnedAircraft.GetComponentsInChildren<Engine>();
             // The prefab must have a child named "Model" and at least one Engine. Otherwise the
             // lines below fail.
-            Transform obj_trans = g.transform.FindChild(a);
+            Transform modelTransform = spawnedAircraft.transform.FindChild("Model");
             
 
-            planeTween.airplane= obj_trans.gameObject;
+            planeTween.airplane= modelTransform.gameObject;
             AudioSource engSource = planeTween.airplane.AddComponent<AudioSource>();
             
             engSource.clip = engines[0].EngineRunClip;
@@ -586,21 +579,21 @@ public class MainMenuController : MonoBehaviour {
             }
 
             
-            PropelerController[] propelars = planeTween.airplane.GetComponentsInChildren<PropelerController>();
+            PropelerController[] propellers = planeTween.airplane.GetComponentsInChildren<PropelerController>();
 
-            foreach (PropelerController p in propelars)
+            foreach (PropelerController p in propellers)
             {
                 p.enabled = false;
-                Color initialcolor1 = p.propeler.color;
-                Color initialcolor2 = p.propelerFast.color;
+                Color slowPropellerColor = p.propeler.color;
+                Color fastPropellerColor = p.propelerFast.color;
                
                 // Shows the slow propeller fully and hides the fast one. This gives an idle look
                 // while the controller is off.
-                initialcolor1.a = 1;
-                initialcolor2.a = 0;
+                slowPropellerColor.a = 1;
+                fastPropellerColor.a = 0;
 
-                p.propeler.color = initialcolor1;
-                p.propelerFast.color = initialcolor2;
+                p.propeler.color = slowPropellerColor;
+                p.propelerFast.color = fastPropellerColor;
 
             }
             
@@ -616,7 +609,7 @@ public class MainMenuController : MonoBehaviour {
             // The model is detached before the root is destroyed, so it is the only part that
             // stays alive.
             planeTween.airplane.transform.parent = null;
-            Destroy(g);
+            Destroy(spawnedAircraft);
             planeTween.Animate();
         }
     }
@@ -670,8 +663,8 @@ public class MainMenuController : MonoBehaviour {
         }
         // Uses the same offset as loadAircrafts. Only one selection sprite stays enabled at a
         // time, because the previous one is switched off first.
-        Transform transform = gridChildreanList.listOfTransform[currentAircraftIndex + NUMBER_OF_PACKS];
-        lastSelected = transform.FindChild(SELECTION).GetComponent<UISprite>();
+        Transform slot = gridChildrenList.listOfTransform[currentAircraftIndex + NUMBER_OF_PACKS];
+        lastSelected = slot.FindChild(SELECTION).GetComponent<UISprite>();
         lastSelected.enabled = true;
     }
 
@@ -689,7 +682,7 @@ public class MainMenuController : MonoBehaviour {
 
         setMissionToPlay();
 
-        showOwnLabel(gridChildreanList.listOfTransform[currentAircraftIndex + NUMBER_OF_PACKS], currentMissionPlane); 
+        showOwnLabel(gridChildrenList.listOfTransform[currentAircraftIndex + NUMBER_OF_PACKS], currentMissionPlane); 
             
         changeAircraft();
         updateWeatherIcon();

@@ -28,18 +28,18 @@ public class OnlineAircraft : MonoBehaviour {
 	/// or it loops back to the same one.
 	/// </summary>
 	public void SetTargetAirport (Transform currentTarget) {
-		int ctrl = Random.Range(0, listOfAirports.Length-1);
+		int airportIndex = Random.Range(0, listOfAirports.Length-1);
 		
-		if (currentTarget == listOfAirports[ctrl]) {
+		if (currentTarget == listOfAirports[airportIndex]) {
 			// Moves to the next airport when the draw hits the current one, wrapping to zero at
 			// the end.
-			ctrl++;
-			if (ctrl == listOfAirports.Length) {
-				ctrl = 0;
+			airportIndex++;
+			if (airportIndex == listOfAirports.Length) {
+				airportIndex = 0;
 			}
 		}
 		
-		target = listOfAirports[ctrl];		
+		target = listOfAirports[airportIndex];		
 		targetPosition = target.position;
 		// Aims at a point defaultAltitude above the airport, not at the airport itself.
 		targetPosition.y += defaultAltitude;
@@ -51,9 +51,9 @@ public class OnlineAircraft : MonoBehaviour {
 			
 			// Turns gradually toward the target and then always flies along its own nose, so it
 			// curves in rather than steering straight at the target.
-			Quaternion targetDir = Quaternion.LookRotation(targetPosition - transform.position);
+			Quaternion targetRotation = Quaternion.LookRotation(targetPosition - transform.position);
 			
-			transform.rotation = Quaternion.Slerp(transform.rotation, targetDir, aircraftRotationSpeed/2.0f * Time.deltaTime);
+			transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, aircraftRotationSpeed/2.0f * Time.deltaTime);
 
 			transform.position += transform.forward * aircraftSpeed * Time.deltaTime;
 		

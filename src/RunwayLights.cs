@@ -94,8 +94,7 @@ public class RunwayLights : MonoBehaviour {
 		}
 
 		manager.startSearchForMeshes();
-		RunwayLights rl = this.gameObject.GetComponent<RunwayLights> ();
-		rl.enabled = false;
+		this.gameObject.GetComponent<RunwayLights> ().enabled = false;
 		CancelInvoke ("StartingLights");
 
 	}
@@ -119,7 +118,7 @@ public class RunwayLights : MonoBehaviour {
 			// In edit mode the cameras object stands in for the aircraft, so cameras and this
 			// object's parent must both be set here.
 			aircraft = cameras;
-			distance = Vector3.Distance (this.transform.parent.transform.position,aircraft.transform.position);
+			distance = Vector3.Distance (this.transform.parent.position,aircraft.transform.position);
 			createInEditMode = false;
 			// The build order matters: makeLights fills listLeft, and the takeoff and
 			// takeoff-blink builders read its last slot for the far end of the runway.
@@ -152,7 +151,7 @@ public class RunwayLights : MonoBehaviour {
 
         // ctd only goes from 0 to 1, so the full rebuild and manager setup happen only on the
         // first tick after the aircraft is found.
-        recreate = ctd == 0 ? true : false;
+        recreate = ctd == 0;
 		ctd = 1;
 		if (recreate) {
 			recreate = false;
@@ -197,13 +196,13 @@ public class RunwayLights : MonoBehaviour {
 	/// lights put the last one at z = 1485, so the row starts at 1491.
 	/// </summary>
 	void makeBlinkTakeoffLight(){
-		GameObject centerLight2 = listLeft [maxLightsLeftRight - 1];
+		GameObject lastLeftLight = listLeft [maxLightsLeftRight - 1];
 
 		
 		
 		float d = distanceLeftRight/5;
 		Vector3 originalScale = new Vector3 (6, 2, 1);
-		Vector3 newPosition = new Vector3 (0, posY, centerLight2.transform.localPosition.z + d*2);
+		Vector3 newPosition = new Vector3 (0, posY, lastLeftLight.transform.localPosition.z + d*2);
 		
 		for (int i = 0; i < blinkLightQtde; i++) {
 			GameObject temp = Instantiate(lightBlink, Vector3.zero, transform.rotation) as GameObject;
@@ -275,9 +274,9 @@ public class RunwayLights : MonoBehaviour {
 		
 		int lights = 0;
 		
-		GameObject centerLight2 = listLeft [maxLightsLeftRight - 1];
+		GameObject lastLeftLight = listLeft [maxLightsLeftRight - 1];
 		
-		Vector3 newPosition = new Vector3(-d*(limitGreen/2) + d/2, posY, centerLight2.transform.localPosition.z);
+		Vector3 newPosition = new Vector3(-d*(limitGreen/2) + d/2, posY, lastLeftLight.transform.localPosition.z);
 		Vector3 originalScale = new Vector3 (minScale, minScale, 1);
 		for (int i = 0; i < limitGreen; i++) {
 
@@ -286,9 +285,9 @@ public class RunwayLights : MonoBehaviour {
 				// the second half to the right. With d = 4 that gives x = -24 … -60 and 24 … 60.
 				// The starting position set above is overwritten on every pass; z stays at the far
 				// end of the runway.
-				newPosition = new Vector3(-distanceFromCenter - d*i - d, posY,centerLight2.transform.localPosition.z);
+				newPosition = new Vector3(-distanceFromCenter - d*i - d, posY,lastLeftLight.transform.localPosition.z);
 			}else{
-				newPosition = new Vector3(distanceFromCenter + d*(i - limitGreen/2) + d, posY,centerLight2.transform.localPosition.z);
+				newPosition = new Vector3(distanceFromCenter + d*(i - limitGreen/2) + d, posY,lastLeftLight.transform.localPosition.z);
 			}
 			GameObject temp = null;
 			if(quality == 0){
@@ -322,7 +321,7 @@ public class RunwayLights : MonoBehaviour {
 		d = (distanceFromCenter )/ limitYellow;
 		
 		
-		newPosition = new Vector3(-d*(limitYellow/2) - d/4, posY, centerLight2.transform.localPosition.z + distanceCenter*0.75f);
+		newPosition = new Vector3(-d*(limitYellow/2) - d/4, posY, lastLeftLight.transform.localPosition.z + distanceCenter*0.75f);
 		// Indices continue after the green lights. In total 20 + 6 + 10 lights plus 10 red lights
 		// makes 46 entries, within the 100-slot list.
 		for (int i = limitGreen; i < limitGreen+limitYellow; i++) {
@@ -359,7 +358,7 @@ public class RunwayLights : MonoBehaviour {
 		d = (distanceFromCenter *1.5f)/ yellowLimit;
 		
 		
-		newPosition = new Vector3(-d*(yellowLimit/2) - d/4, posY, centerLight2.transform.localPosition.z + distanceCenter*1.25f);
+		newPosition = new Vector3(-d*(yellowLimit/2) - d/4, posY, lastLeftLight.transform.localPosition.z + distanceCenter*1.25f);
 		for (int i = limitGreen+limitYellow; i < limitGreen+limitYellow+yellowLimit; i++) {
 			GameObject temp = null;
 			if(quality == 0){
@@ -387,7 +386,7 @@ public class RunwayLights : MonoBehaviour {
 
 		int limitRed = 5;
 		
-		newPosition = new Vector3(0, posY, centerLight2.transform.localPosition.z);
+		newPosition = new Vector3(0, posY, lastLeftLight.transform.localPosition.z);
 		
 		// Pairs of red lights on both edge lines at 3, 6, 9, 12 and 15 units past the runway end,
 		// using d = 15/5 = 3. They use the running lights index, so they follow the bars in the
@@ -395,7 +394,7 @@ public class RunwayLights : MonoBehaviour {
 		d = distanceLeftRight/5;
 		int count = 1;
 		for (int i = 0; i < limitRed; i++) {
-			newPosition.z  = centerLight2.transform.localPosition.z + count*d;
+			newPosition.z  = lastLeftLight.transform.localPosition.z + count*d;
 			count++;	
 			Vector3 positionLeft = new Vector3(-distanceFromCenter, newPosition.y, newPosition.z);
 			Vector3 positionRight = new Vector3(distanceFromCenter, newPosition.y, newPosition.z);

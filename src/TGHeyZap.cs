@@ -123,8 +123,7 @@ public class TGHeyZap : MonoBehaviour
                 }
             };
         }
-        HZVideoAd.AdDisplayListener listener = Video;
-        HZVideoAd.setDisplayListener(listener);
+        HZVideoAd.setDisplayListener(Video);
     }
 
     public void SetInterstitialListeners()
@@ -177,8 +176,7 @@ public class TGHeyZap : MonoBehaviour
                 }
             };
         }
-        HZInterstitialAd.AdDisplayListener listener = Interstitial;
-        HZInterstitialAd.setDisplayListener(listener);
+        HZInterstitialAd.setDisplayListener(Interstitial);
     }
 
     public void SetRewardedListeners() {
@@ -229,8 +227,7 @@ public class TGHeyZap : MonoBehaviour
                 }
             };
         }
-        HZIncentivizedAd.AdDisplayListener listener = Rewarded;
-        HZIncentivizedAd.setDisplayListener(listener);
+        HZIncentivizedAd.setDisplayListener(Rewarded);
     }
 
     public static bool isReadyInterstitial()

@@ -307,7 +307,7 @@ public class CockpitTests : GameTest
 		turn.pointer = new GameObject("TurnPointer");
 		turn.maxMovementPointer = 1;
 		RPMScript needle = New<RPMScript>("RpmNeedle");
-		RMPEngine gauge = New<RMPEngine>("RpmGauge");
+		RPMEngine gauge = New<RPMEngine>("RpmGauge");
 		gauge.maxScale = 1;
 		gauge.axisScale = Vector3.up;
 		aircraft.rigidbody.velocity = new Vector3(0, 0, 50);
@@ -368,7 +368,7 @@ public class CockpitTests : GameTest
 	{
 		Aircraft aircraft = Fly();
 		RPMScript needle = New<RPMScript>("RpmNeedle");
-		RMPEngine gauge = New<RMPEngine>("RpmGauge");
+		RPMEngine gauge = New<RPMEngine>("RpmGauge");
 		gauge.maxScale = 1;
 		gauge.axisScale = Vector3.up;
 		JetEngineManager jet = New<JetEngineManager>("Exhaust");

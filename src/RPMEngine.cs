@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class RMPEngine : MonoBehaviour
+public class RPMEngine : MonoBehaviour
 {
 	private Vector3 startScale;
 	
