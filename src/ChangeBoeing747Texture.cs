@@ -23,9 +23,8 @@ public class ChangeBoeing747Texture : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		int index = MainMenuController.currentAircraftIndex;
 		// The switcher is shown only for aircraft index 4.
-		if (index == 4) {
+		if (MainMenuController.currentAircraftIndex == 4) {
 			sprite.enabled = true;
 			label.SetActive(true);
 		}

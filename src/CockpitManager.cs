@@ -11,7 +11,7 @@ public class CockpitManager : MonoBehaviour {
 	Transform cam;
 	public GameObject[] inactives;
 	public GameObject[] actives;
-	Light[] lst;
+	Light[] modelLights;
 
 	int ctd;
 
@@ -76,11 +76,11 @@ public class CockpitManager : MonoBehaviour {
 		}
 		
 		// Lights are gathered from the model once and reused afterwards.
-		if(lst == null || lst.Length == 0){
-			lst = models.GetComponentsInChildren<Light>();
+		if(modelLights == null || modelLights.Length == 0){
+			modelLights = models.GetComponentsInChildren<Light>();
 		}
 		
-		foreach(Light light in lst){
+		foreach(Light light in modelLights){
 			light.gameObject.SetActive(state);
 		}
 		Camera[] cams = cam.GetComponentsInChildren<Camera>();

@@ -42,7 +42,7 @@ public class LoadingManager : MonoBehaviour {
 		if (aircraft == null) {
 			aircraft = FindObjectOfType<Aircraft> ();
 			distanciaTerrenos = (int)(Camera.main.farClipPlane * 0.5f);
-			distanciaAirports = (int)(distanciaTerrenos / 2);
+			distanciaAirports = distanciaTerrenos / 2;
 			distanciaItens = distanciaAirports;
 		} else {
 			//CHECK QUAD TERRAINS
@@ -143,20 +143,20 @@ public class LoadingManager : MonoBehaviour {
 						string nomeAeroporto = obj.name.Split ('_') [1];
 						try {
 							GameObject terrainPrefab = (GameObject)Resources.Load ("Texture/Texture_" + nomeAeroporto);
-							GameObject buildingPrefab = (GameObject)Resources.Load ("Runway/Runway_" + nomeAeroporto);
-							GameObject itemsPrefab = (GameObject)Resources.Load ("Buildings/Buildings_" + nomeAeroporto);
+							GameObject runwayPrefab = (GameObject)Resources.Load ("Runway/Runway_" + nomeAeroporto);
+							GameObject buildingsPrefab = (GameObject)Resources.Load ("Buildings/Buildings_" + nomeAeroporto);
 
 							GameObject terrainClone = (GameObject)Instantiate (terrainPrefab, terrainPrefab.transform.position, terrainPrefab.transform.rotation);
-							GameObject buildingClone = (GameObject)Instantiate (buildingPrefab, buildingPrefab.transform.position, buildingPrefab.transform.rotation);
-							GameObject itensClone = (GameObject)Instantiate (itemsPrefab, itemsPrefab.transform.position, itemsPrefab.transform.rotation);
+							GameObject runwayClone = (GameObject)Instantiate (runwayPrefab, runwayPrefab.transform.position, runwayPrefab.transform.rotation);
+							GameObject buildingsClone = (GameObject)Instantiate (buildingsPrefab, buildingsPrefab.transform.position, buildingsPrefab.transform.rotation);
 
 							terrainClone.name = "zzz: " + terrainClone.name;
-							buildingClone.name = "zzz: " + buildingClone.name;
-							itensClone.name = "zzz: " + itensClone.name;
+							runwayClone.name = "zzz: " + runwayClone.name;
+							buildingsClone.name = "zzz: " + buildingsClone.name;
 
 							terrainClone.transform.parent = lateLoading.transform;
-							buildingClone.transform.parent = lateLoading.transform;
-							itensClone.transform.parent = lateLoading.transform;
+							runwayClone.transform.parent = lateLoading.transform;
+							buildingsClone.transform.parent = lateLoading.transform;
 						} catch (System.Exception e) {
 							Debug.Log (e.ToString ());
 						}
@@ -247,16 +247,16 @@ public class LoadingManager : MonoBehaviour {
 		toLoadLate = new System.Collections.ArrayList ();
 
 		GameObject terrainPrefab = (GameObject)Resources.Load ("Texture/Texture_" + tempMission.aeroportoInicial);
-		GameObject buildingPrefab = (GameObject)Resources.Load ("Runway/Runway_" + tempMission.aeroportoInicial);
-		GameObject itemsPrefab = (GameObject)Resources.Load ("Buildings/Buildings_" + tempMission.aeroportoInicial);
+		GameObject runwayPrefab = (GameObject)Resources.Load ("Runway/Runway_" + tempMission.aeroportoInicial);
+		GameObject buildingsPrefab = (GameObject)Resources.Load ("Buildings/Buildings_" + tempMission.aeroportoInicial);
 
 		GameObject terrainClone = (GameObject)Instantiate (terrainPrefab, terrainPrefab.transform.position, terrainPrefab.transform.rotation);
-		GameObject buildingClone = (GameObject)Instantiate (buildingPrefab, buildingPrefab.transform.position, buildingPrefab.transform.rotation);
-		GameObject itensClone = (GameObject)Instantiate (itemsPrefab, itemsPrefab.transform.position, itemsPrefab.transform.rotation);
+		GameObject runwayClone = (GameObject)Instantiate (runwayPrefab, runwayPrefab.transform.position, runwayPrefab.transform.rotation);
+		GameObject buildingsClone = (GameObject)Instantiate (buildingsPrefab, buildingsPrefab.transform.position, buildingsPrefab.transform.rotation);
 
 		terrainClone.name = "zzz: " + terrainClone.name;
-		buildingClone.name = "zzz: " + buildingClone.name;
-		itensClone.name = "zzz: " + itensClone.name;
+		runwayClone.name = "zzz: " + runwayClone.name;
+		buildingsClone.name = "zzz: " + buildingsClone.name;
 
 		//DESATIVAR O AEROPORTO INICIAL PARA PODER CARREGAR TUDO DEPOIS (LATE LOADING)
 		foreach (GameObject obj in runways) {

@@ -27,7 +27,7 @@ public class MeshCreator : MonoBehaviour
     public float offsetX, offsetY;
     void Start()
     {
-        TextAsset txt = Resources.Load("dataset") as TextAsset;
+        Resources.Load("dataset");
         Invoke("addMeshColiderToPivot", 1f);
         CreateMesh.listOfMaterials = listOfMaterials;
     }
@@ -40,13 +40,13 @@ public class MeshCreator : MonoBehaviour
             GameObject go = new GameObject("" + i);
             go.transform.parent = this.gameObject.transform;
             go.transform.localPosition = new Vector3(pX, 0, pZ);
-            BoxCollider collider2 = go.AddComponent<BoxCollider>();
+            BoxCollider boxCollider = go.AddComponent<BoxCollider>();
             // The spacing does not include offsetX or offsetY, so a nonzero offset makes
             // neighbouring zones overlap. The height is zero.
-            collider2.size = new Vector3(offsetX + 4211.8f, 0, offsetY + 2779.88f);
-            collider2.isTrigger = true;
+            boxCollider.size = new Vector3(offsetX + 4211.8f, 0, offsetY + 2779.88f);
+            boxCollider.isTrigger = true;
             go.layer = this.gameObject.layer;
-            PivotColision pColider = go.AddComponent<PivotColision>();
+            go.AddComponent<PivotColision>();
             pZ += 2779.88f;
             // After every 20 zones the next column starts.
             if (i % 20 == 19)
@@ -115,18 +115,18 @@ public class MeshCreator : MonoBehaviour
             for (int c = 0; c < 5; c++)
             {
                 FileSerializableManager filePersist = new FileSerializableManager(files[c]);
-                ArrayList l = filePersist.loadFile();
-                if (l.Count > 0)
+                ArrayList buildings = filePersist.loadFile();
+                if (buildings.Count > 0)
                 {
                     salva = true;
-                    for (int j = 0; j < l.Count; j++)
+                    for (int j = 0; j < buildings.Count; j++)
                     {
-                        BuildingPersist p = (BuildingPersist)l[j];
+                        BuildingPersist building = (BuildingPersist)buildings[j];
                         // Only the X and Z extents are limited. A tall building with a narrow
                         // footprint is kept.
-                        if (p.scaleX < 500 && p.scaleZ < 500)
+                        if (building.scaleX < 500 && building.scaleZ < 500)
                         { 
-                            listToPersist.Add(p);
+                            listToPersist.Add(building);
                         }
                     }
                 }
@@ -137,12 +137,12 @@ public class MeshCreator : MonoBehaviour
             {
                 ComparadorDeArea c = new ComparadorDeArea();
                 listToPersist.Sort(c);
-                int numero = 300;
-                if(listToPersist.Count > numero)
+                int maxBuildings = 300;
+                if(listToPersist.Count > maxBuildings)
                 {
                     // With the list sorted, this keeps the 300 largest. For example, with 450
                     // entries it removes 150 starting at index 300.
-                    listToPersist.RemoveRange(numero, listToPersist.Count-numero);
+                    listToPersist.RemoveRange(maxBuildings, listToPersist.Count-maxBuildings);
                 }
                 FileSerializableManager filePersist = new FileSerializableManager(i+".bytes");
                 filePersist.saveFile(listToPersist);

@@ -172,20 +172,20 @@ public class MissionGenerator : MonoBehaviour
 					string direction =  UnityEngine.Random.Range(0,100) % 2 !=0 ? airportRunway.down : airportRunway.top;
 
 					//AVISO DO EngineFail - 4, sorteia se deve inserir um engineFail 
-					string stringEngine = string.Empty;
+					string planeGroupName = string.Empty;
 					switch((int)infoPlane.aircraftGroup)
 					{
 					case AircraftInfo.AIRCRAFT_GROUP_SMALL:
-						stringEngine = "Small";
+						planeGroupName = "Small";
 						break;
 					case AircraftInfo.AIRCRAFT_GROUP_COMERCIAL:
-						stringEngine = "Comercial";
+						planeGroupName = "Comercial";
 						break;
 					case AircraftInfo.AIRCRAFT_GROUP_CARGO:
-						stringEngine = "Cargo";
+						planeGroupName = "Cargo";
 						break;
 					default:
-						stringEngine = "Jet";
+						planeGroupName = "Jet";
 						break;
 					}
 					
@@ -231,7 +231,7 @@ public class MissionGenerator : MonoBehaviour
 					JSONObject jsonMissionPrice = new JSONObject();
 					jsonMissionPrice.Add("Price", new JSONValue(infoPlane.price));
 					JSONObject jsonMissionGroup = new JSONObject();
-					jsonMissionGroup.Add("Plane-Group", new JSONValue(stringEngine));
+					jsonMissionGroup.Add("Plane-Group", new JSONValue(planeGroupName));
 
 					// Readers find fields by key through getValue, so the order here does not
 					// matter for loading.
@@ -269,37 +269,34 @@ public class MissionGenerator : MonoBehaviour
 					int smallestIndex = 0;
 					int smallest = 999999;
 					
-					int lstLen = lstPlaneMissions.Length;
-					int lengthJ = lstLen;
+					int missionCount = lstPlaneMissions.Length;
 					// When one mission is left, it is still appended below and then the loop ends.
 					// Every generated mission therefore ends up in jsonMaster.
-					if(lengthJ == 1)
+					if(missionCount == 1)
 					{
 						lastMission = true;
 					}
 					else if(searchSmallest)
 					{
-						for (int j = 0; j < lengthJ; ++j)
+						for (int j = 0; j < missionCount; ++j)
 						{
 							
 							JSONValue missionValue = lstPlaneMissions[j];
-							JSONArray tempObject = missionValue.Array;
+							JSONArray missionFields = missionValue.Array;
 							
-							string auux3 = getValue(tempObject, "Mission-distance");
-							
-							int auux2 = int.Parse(auux3);
+							int distance = int.Parse(getValue(missionFields, "Mission-distance"));
 							// Skipping lastvalue keeps the distance just taken from being picked
 							// again. Missions with that same distance are skipped too.
-							if (auux2 < smallest && auux2 != lastvalue)
+							if (distance < smallest && distance != lastvalue)
 							{
-								smallest = auux2;
+								smallest = distance;
 								smallestIndex = j;
 							}
 						}
 					}
 					lastvalue = smallest;
 					
-					searchSmallest = ( sortedCount < 2 ? true : false);
+					searchSmallest = sortedCount < 2;
 					
 					jsonMaster.Add(lstPlaneMissions[smallestIndex]);
 					lstPlaneMissions.Remove(smallestIndex);
@@ -321,16 +318,16 @@ public class MissionGenerator : MonoBehaviour
 		while (true)
 		{
 			int index = UnityEngine.Random.Range(0, aeroportos.Count);
-			Airport temp = (Airport)aeroportos[index];
-			int porte = (int)temp.porte;
+			Airport airport = (Airport)aeroportos[index];
+			int porte = (int)airport.porte;
 			
 			
-			bool aux = true;
+			bool sizeAllowed = true;
 			if(takeOff)
 			{
 				// Takeoff rule: small and jet groups may use any airport, commercial needs a large
 				// one, and cargo needs a medium or large one.
-				aux = ((aircraftGroup == AircraftInfo.AIRCRAFT_GROUP_SMALL) || 
+				sizeAllowed = ((aircraftGroup == AircraftInfo.AIRCRAFT_GROUP_SMALL) || 
 				       (aircraftGroup == AircraftInfo.AIRCRAFT_GROUP_JET)) ? 
 					true : 
 						((aircraftGroup == AircraftInfo.AIRCRAFT_GROUP_COMERCIAL) && (porte == Airport.AIRPORT_GRANDE)) ? 
@@ -341,7 +338,7 @@ public class MissionGenerator : MonoBehaviour
 			}
 			else
 			{
-				aux = ((aircraftGroup == AircraftInfo.AIRCRAFT_GROUP_SMALL) || 
+				sizeAllowed = ((aircraftGroup == AircraftInfo.AIRCRAFT_GROUP_SMALL) || 
 				       (aircraftGroup == AircraftInfo.AIRCRAFT_GROUP_JET)) ? 
 					true : 
 						(aircraftGroup == AircraftInfo.AIRCRAFT_GROUP_COMERCIAL) && (porte == Airport.AIRPORT_MEDIO || porte == Airport.AIRPORT_GRANDE)? 
@@ -353,10 +350,10 @@ public class MissionGenerator : MonoBehaviour
 			
 			// For landings this overrides the size check above, so any airport other than except
 			// is accepted.
-			aux = (!takeOff) ? true : aux;
+			sizeAllowed = (!takeOff) ? true : sizeAllowed;
 			
-			if(temp.name != except  && aux)
-				return temp;
+			if(airport.name != except  && sizeAllowed)
+				return airport;
 		}
 	}
 	#endregion

@@ -54,7 +54,7 @@ public class OnlineAircraftController : MonoBehaviour {
 	
 	void Start () {
 		// Delayed by one second, with no reason given in the code.
-		Invoke(("InitOnlineAircrafts"), 1);
+		Invoke("InitOnlineAircrafts", 1);
 	}
 	
 	void InitOnlineAircrafts () {

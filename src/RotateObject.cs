@@ -44,12 +44,10 @@ public class RotateObject : MonoBehaviour
             this.qtde = UnityEngine.Random.Range(0, 360);
             this.ctd = 0;
         }
-        System.Single a = default(System.Single);
         // Steps are per frame rather than per second, and uneven: +0.2 rising, -0.3 falling.
         this.subtrator = this.esquerda ? this.subtrator + 0.2f : this.subtrator - 0.3f;
         // Clamps subtrator to [-speed, speed]. With speed 2, 2.1 becomes 2 and -2.3 becomes -2.
         this.subtrator = !(!(this.subtrator >= 0) && !(this.subtrator >= -this.speed)) ? this.subtrator <= this.speed ? this.subtrator : this.speed : -this.speed;
-        a = this.subtrator;
-        this.transform.Rotate(new Vector3(!this.x ? 0 : 1, !this.y ? 0 : 1, !this.z ? 0 : 1) * UnityEngine.Time.deltaTime * a);
+        this.transform.Rotate(new Vector3(!this.x ? 0 : 1, !this.y ? 0 : 1, !this.z ? 0 : 1) * UnityEngine.Time.deltaTime * this.subtrator);
     }
 }

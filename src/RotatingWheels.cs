@@ -8,7 +8,7 @@ public class RotatingWheels : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		rotation = new Vector3(0f,0,0);
+		rotation = Vector3.zero;
 	}
 	
 	// Update is called once per frame
@@ -20,10 +20,10 @@ public class RotatingWheels : MonoBehaviour {
 			// Spin scales with airspeed, capped at 100 knots, up to 50 degrees per frame, and is
 			// 25 times slower above altitude 3. For example, 50 knots gives 25 on the ground and 1
 			// airborne.
-			float value = (aircraft.GetAirspeedKnots()/100.0f);
-			value = value > 1 ? 1 : value;
+			float speedFactor = (aircraft.GetAirspeedKnots()/100.0f);
+			speedFactor = speedFactor > 1 ? 1 : speedFactor;
 			
-			rotation.x = (reverse ? -1 : 1)*50*value;
+			rotation.x = (reverse ? -1 : 1)*50*speedFactor;
 			
 			
 			rotation.x = aircraft.GetAltitude() > 3 ? rotation.x/25.0f : rotation.x;

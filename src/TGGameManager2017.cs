@@ -123,18 +123,18 @@ public class TGGameManager2017 : MonoBehaviour {
         string fromRunwayNumber = PlayerPrefs.GetString("SELECTED_MISSION_FROM_RUNWAY_NUMBER");
 
 
-        GameObject hudInstantiated = (GameObject)Instantiate(Resources.Load<GameObject>("Hud/HUD-FLYWINGS"));
+        GameObject hudInstantiated = Instantiate(Resources.Load<GameObject>("Hud/HUD-FLYWINGS"));
         waypointsParent = hudInstantiated.transform.Find("Layout/LandingHelper").GetComponent<RectTransform>();
         string AircraftName = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB");
         GameObject aircraftPrefab = Resources.Load<GameObject>(AircraftName);
-        GameObject aircraft = (GameObject)Instantiate(aircraftPrefab);
+        GameObject aircraft = Instantiate(aircraftPrefab);
         TGAircraft Aircraftcomp = aircraft.GetComponent<TGAircraft>();
         Aircraftcomp.init();
 
 
         HUDReferenceToDisables hudDis = hudInstantiated.GetComponent<HUDReferenceToDisables>();
         hudDis.hudFadeOut.gameObject.SetActive(true);//force execution of awake so it link hud to game instance
-        isFsMission = PlayerPrefs.GetInt("IsFSMission") == 1 ? true : false;
+        isFsMission = PlayerPrefs.GetInt("IsFSMission") == 1;
 
 
 
@@ -177,7 +177,7 @@ public class TGGameManager2017 : MonoBehaviour {
         AddBoxCollidersOnAirport(airportColliderTrigger);
 
         #region Landing Helper
-        TGLandingHelper landingHelper = FindObjectOfType<TGLandingHelper>() as TGLandingHelper;
+        TGLandingHelper landingHelper = FindObjectOfType<TGLandingHelper>();
 
         string toAirportName = toAirport.StartsWith("K") ? toAirport.Substring(1) : toAirport;
         string toRunwayNumberName = toRunwayNumber.StartsWith("0") ? toRunwayNumber.Substring(1) : toRunwayNumber;
@@ -258,7 +258,7 @@ public class TGGameManager2017 : MonoBehaviour {
         if (isFsMission)
         {
             GameObject fsMissionObject = Resources.Load<GameObject>(PlayerPrefs.GetString("FSMissionPrefab"));
-            GameObject fsMissionInstantiated = Instantiate(fsMissionObject);
+            Instantiate(fsMissionObject);
         }
 
         hudArrow = FindObjectOfType<SetaPointToMission>();
@@ -404,7 +404,7 @@ public class TGGameManager2017 : MonoBehaviour {
         if (cityName == "newyork")
         {
             statue = Resources.Load<GameObject>("Statue_Of_Liberty");
-            GameObject statueInstance = Instantiate(statue, GetWorldPosition(40.68919f, 0, -74.044464f), Quaternion.Euler(0, 134, 0), this.worldTransform);
+            Instantiate(statue, GetWorldPosition(40.68919f, 0, -74.044464f), Quaternion.Euler(0, 134, 0), this.worldTransform);
         }
     }
 
@@ -483,7 +483,7 @@ public class TGGameManager2017 : MonoBehaviour {
 
     private void InitializeCityPositions()
     {
-        var dict = new Dictionary<string, CityPosition>
+        cityPositions = new Dictionary<string, CityPosition>
         {
             {
                 "newyork",
@@ -496,8 +496,6 @@ public class TGGameManager2017 : MonoBehaviour {
                 }
             },
         };
-
-        cityPositions = dict;
     }
     /// <summary>
     /// Keeps the aircraft near the origin. Once it passes ±10000 on x or z, the world is moved back

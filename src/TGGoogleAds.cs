@@ -134,8 +134,7 @@ public class TGGoogleAds : MonoBehaviour {
 
     public static AdRequest CreateAdRequest()
     {
-        AdRequest.Builder builder = new AdRequest.Builder();
-        return builder.AddTestDevice("SIMULATOR").
+        return new AdRequest.Builder().AddTestDevice("SIMULATOR").
             AddTestDevice("8b3f7765a53e2676edf4c7169c6e6711").
                 AddTestDevice("F05266E1A89648BA0752A5E425F1D82D").
                     AddTestDevice("9FA9DF5016286B072BD07C721FE84CEA").

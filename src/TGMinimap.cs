@@ -19,7 +19,7 @@ public class TGMinimap : MonoBehaviour {
 	private Vector2 terrainEndPosition;
 	private Vector2 terrainZeroPosition;
 	private bool linesCreated;
-	private MissionCreator mission;
+	private MissionCreator missionCreator;
 
     public UILabel labelNGUIDistance;
     private Aircraft aircraft;
@@ -31,7 +31,7 @@ public class TGMinimap : MonoBehaviour {
 		terrainStartPosition = new Vector2(-65878.53f, 30910.68f);
 		terrainSize = new Vector2(84236.1f, 55597.45f);
 		mask.SetActive(true);
-		mission = FindObjectOfType<MissionCreator>();	
+		missionCreator = FindObjectOfType<MissionCreator>();	
 		// Runs every 3 seconds, first after 1 second, so the map and pin lag the plane by up to 3
 		// seconds.
 		InvokeRepeating("MapUpdate", 1f, 3f);
@@ -41,18 +41,14 @@ public class TGMinimap : MonoBehaviour {
     {
         // Maps world x and z onto -0.5..0.5 across the terrain; z is flipped because the start
         // corner has the larger z.
-        Vector3 ret = new Vector3((worldPosition.x - terrainStartPosition.x) / terrainSize.x - 0.5f, -(worldPosition.z - terrainStartPosition.y) / terrainSize.y - 0.5f, zPosition);
-
-        return ret;
+        return new Vector3((worldPosition.x - terrainStartPosition.x) / terrainSize.x - 0.5f, -(worldPosition.z - terrainStartPosition.y) / terrainSize.y - 0.5f, zPosition);
     }
 
     Vector3 World2Pin(Vector3 worldPosition, float zPosition)
     {
         // Mirror of World2Minimap: one minus the map value, used for pins and the path on the
         // moving terrain.
-        Vector3 ret = new Vector3(1f - (worldPosition.x - terrainStartPosition.x) / terrainSize.x - 0.5f, 1f - -(worldPosition.z - terrainStartPosition.y) / terrainSize.y - 0.5f, zPosition);
-
-        return ret;
+        return new Vector3(1f - (worldPosition.x - terrainStartPosition.x) / terrainSize.x - 0.5f, 1f - -(worldPosition.z - terrainStartPosition.y) / terrainSize.y - 0.5f, zPosition);
     }
 
     void MapUpdate()
@@ -65,16 +61,16 @@ public class TGMinimap : MonoBehaviour {
 
             // The placement and path are built once; linesCreated stays false until at least one
             // approach point exists.
-            if (!linesCreated && mission != null)
+            if (!linesCreated && missionCreator != null)
             {
-                Airport airport = mission.getAirportFinal();
+                Airport airport = missionCreator.getAirportFinal();
                 Vector3 airportPos = airport.transform.position;
                 transform.ScreenPlacement(ScreenPosition.UpperRight, transform.parent.camera);
                 transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, 10f);
                 waypointPin.transform.localPosition = World2Pin(airportPos, 0.3f);
 
                 #region Linha
-                Vector3 lastPos = new Vector3(0, 0, 0);
+                Vector3 lastPos = Vector3.zero;
                 // Empty slots repeat the last real point so the line has no gaps; slots before the
                 // first real point go to the world origin.
                 for (int k = 0; k < NewApproachingVector.lstPositions.Length; k++)
@@ -116,8 +112,8 @@ public class TGMinimap : MonoBehaviour {
                     lineRenderer.useWorldSpace = false;
                     lineRenderer.castShadows = false;
                 }
-                if (mission != null) {
-                    airportFinal = mission.getAirportFinal();
+                if (missionCreator != null) {
+                    airportFinal = missionCreator.getAirportFinal();
                 }
                 InvokeRepeating("updateETA", 0f, 0.25f);
             }
@@ -141,8 +137,7 @@ public class TGMinimap : MonoBehaviour {
             string sDistance = ((int)distance).ToString() + " m";
             int now_min = now.Minute;
             string currentTime = "" + System.DateTime.Now.Hour + ":" + ((now_min >= 10) ? ("" + now_min) : ("0" + now_min));
-            string texto = currentTime + "\n" + sETA + "\n" + sDistance;
-            labelNGUIDistance.text = texto;
+            labelNGUIDistance.text = currentTime + "\n" + sETA + "\n" + sDistance;
         }
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One entry of TGMediation.NetworkList. The shown code reads only adType.
+/// One entry of TGMediation.NetworkList. Only adType is read (by TGMediation's isReady methods).
 /// </summary>
 public class TGNetworkConfig
 {

@@ -30,23 +30,23 @@ public class TGTouchManager : MonoBehaviour {
         // mouse.
         if (Application.platform == RuntimePlatform.Android && Input.touches.Length > 0)
         {
-            Touch m = Input.touches[0];
-            if (m.phase == TouchPhase.Began)
+            Touch touch = Input.touches[0];
+            if (touch.phase == TouchPhase.Began)
             {
                 state = STATE_BEGAN;
             }
-            else if (m.phase == TouchPhase.Moved)
+            else if (touch.phase == TouchPhase.Moved)
             {
                 state = STATE_MOVING;
             }
-            else if (m.phase == TouchPhase.Ended || m.phase == TouchPhase.Canceled)
+            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 state = STATE_ENDED;
             }
-            posX = m.position.x;
-            posY = m.position.y;
-            pos.x = m.position.x;
-            pos.y = m.position.y;
+            posX = touch.position.x;
+            posY = touch.position.y;
+            pos.x = touch.position.x;
+            pos.y = touch.position.y;
             pos.z = 0;
         }
         else

@@ -24,13 +24,13 @@ public class Turbulence : MonoBehaviour {
 		float plus =  0f;
 		
 		// choise a wheater
-		float timeToNextTubulence=0f;
+		float timeToNextTurbulence=0f;
 		// Rougher weather gives bigger shakes and shorter gaps. The int Random.Range excludes its
 		// maximum, e.g. 0 to 4 for a clear sky.
-		if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_CLEAR_SKY) { plus = Random.Range(0,5); timeToNextTubulence = Random.Range(3, 15);}
-		else if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_SOME_CLOUDS) { plus = Random.Range(0,10); timeToNextTubulence = Random.Range(3, 15); }
-		else if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_RAINING) { plus = Random.Range(0,20); timeToNextTubulence = Random.Range(2, 5); }
-		else if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_THUNDER_STORM) { plus = Random.Range(0,40); timeToNextTubulence = Random.Range(1, 3); }
+		if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_CLEAR_SKY) { plus = Random.Range(0,5); timeToNextTurbulence = Random.Range(3, 15);}
+		else if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_SOME_CLOUDS) { plus = Random.Range(0,10); timeToNextTurbulence = Random.Range(3, 15); }
+		else if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_RAINING) { plus = Random.Range(0,20); timeToNextTurbulence = Random.Range(2, 5); }
+		else if(TimeOfTheDay.wheater==TimeOfTheDay.WHEATER_THUNDER_STORM) { plus = Random.Range(0,40); timeToNextTurbulence = Random.Range(1, 3); }
 		
 		// The shake ramps up with airspeed until initAtKnots, then stays full.
 		float fator = (aircraft.GetAirspeedKnots())/initAtKnots;
@@ -49,11 +49,11 @@ public class Turbulence : MonoBehaviour {
 
 		bool sig = Random.Range(0,100)%2 == 0;
 		
-		float y = (sig?-1:1) * plus;
+		float offset = (sig?-1:1) * plus;
 		
-		transform.localPosition = new Vector3(transform.localPosition.x + y , transform.localPosition.y + y, transform.localPosition.z);
+		transform.localPosition = new Vector3(transform.localPosition.x + offset , transform.localPosition.y + offset, transform.localPosition.z);
 		
-		Invoke("turbulence",timeToNextTubulence);
+		Invoke("turbulence",timeToNextTurbulence);
 		// The offset is undone after 0.2 s, which makes a short jolt.
 		Invoke("adjust",0.2f);
 	}
