@@ -16,7 +16,7 @@ public class BlinkQuad : MonoBehaviour {
 	}
 	
 	void blink(){
-		gameObject.renderer.enabled = true;;
+		gameObject.renderer.enabled = true;
 		
 		Invoke("desligar", 0.1f);
 	}

@@ -64,24 +64,24 @@ public class BreakAircraft : MonoBehaviour {
 
 			//BREAK PROGRESSING
 			if(state == 1){
-				foreach(GameObject trans in breakesSmall){
-					newrot = trans.transform.eulerAngles;
+				foreach(GameObject panel in breakesSmall){
+					newrot = panel.transform.eulerAngles;
 					// This runs per frame: 100 steps at 0.4 turn the full panels 40 degrees and
 					// the small ones about 13.3. Reverse panels turn the opposite way.
 					newrot.x -= speed/3;
-					trans.transform.eulerAngles = newrot;
+					panel.transform.eulerAngles = newrot;
 				}
 
-				foreach(GameObject trans in breakesFull){
-					newrot = trans.transform.eulerAngles;
+				foreach(GameObject panel in breakesFull){
+					newrot = panel.transform.eulerAngles;
 					newrot.x -= speed;
-					trans.transform.eulerAngles = newrot;
+					panel.transform.eulerAngles = newrot;
 				}
 
-				foreach(GameObject trans in breakesFullReverse){
-					newrot = trans.transform.eulerAngles;
+				foreach(GameObject panel in breakesFullReverse){
+					newrot = panel.transform.eulerAngles;
 					newrot.x += speed;
-					trans.transform.eulerAngles = newrot;
+					panel.transform.eulerAngles = newrot;
 				}
 
 				ctdFoi++;
@@ -102,22 +102,22 @@ public class BreakAircraft : MonoBehaviour {
 				}
 			}else if(state == 3){
 				
-				foreach(GameObject trans in breakesSmall){
-					newrot = trans.transform.eulerAngles;
+				foreach(GameObject panel in breakesSmall){
+					newrot = panel.transform.eulerAngles;
 					newrot.x += speed/3;
-					trans.transform.eulerAngles = newrot;
+					panel.transform.eulerAngles = newrot;
 				}
 
-				foreach(GameObject trans in breakesFull){
-					newrot = trans.transform.eulerAngles;
+				foreach(GameObject panel in breakesFull){
+					newrot = panel.transform.eulerAngles;
 					newrot.x += speed;
-					trans.transform.eulerAngles = newrot;
+					panel.transform.eulerAngles = newrot;
 				}
 				
-				foreach(GameObject trans in breakesFullReverse){
-					newrot = trans.transform.eulerAngles;
+				foreach(GameObject panel in breakesFullReverse){
+					newrot = panel.transform.eulerAngles;
 					newrot.x -= speed;
-					trans.transform.eulerAngles = newrot;
+					panel.transform.eulerAngles = newrot;
 				}
 				
 				// Closing counts ctdFoi back to zero, undoing exactly the opening steps before

@@ -19,7 +19,7 @@ public class BuyPackBanner : MonoBehaviour {
 			indexOfListOfButtons = 0;
 		}
 		
-		listOfButtons[indexOfListOfButtons].SendMessage("OnClick");;
+		listOfButtons[indexOfListOfButtons].SendMessage("OnClick");
 
 	}
 

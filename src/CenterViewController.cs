@@ -21,13 +21,13 @@ public class CenterViewController : MonoBehaviour {
 		}
 		
 		if (EvneroCam.clearCamIsActive) {
-			EvneroCam _clearCamIsActive = FindObjectOfType<EvneroCam>();
-			_clearCamIsActive.centerView();
+			EvneroCam _clearCam = FindObjectOfType<EvneroCam>();
+			_clearCam.centerView();
 		}
 		
 		if (OrbitCam.orbitCamIsActive) {
-			OrbitCam _orbitCamIsActive = FindObjectOfType<OrbitCam>();
-			_orbitCamIsActive.centerView();
+			OrbitCam _orbitCam = FindObjectOfType<OrbitCam>();
+			_orbitCam.centerView();
 		}
 	}
 }

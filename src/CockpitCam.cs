@@ -45,7 +45,7 @@ public class CockpitCam : AircraftCamera
 	private bool FirstClick = true;
 	private Vector3 MouseStart;
 
-	private Camera myCam;
+	private Camera aircraftCam;
 
 	private Vector3 resetView;
 	private Quaternion resetQuaternion;
@@ -82,7 +82,7 @@ public class CockpitCam : AircraftCamera
 				// used.
 				if(current.name.IndexOf("Camera Aircraft") >= 0)
 				{
-					myCam = current;
+					aircraftCam = current;
 				}
 			}
 		}
@@ -103,8 +103,8 @@ public class CockpitCam : AircraftCamera
 				ctdReset++;
 			}
 
-			if(myCam != null)
-				myCam.nearClipPlane = 0.1f;
+			if(aircraftCam != null)
+				aircraftCam.nearClipPlane = 0.1f;
 			
 			//por causa da aceleração
 			if (changeSound)
@@ -114,29 +114,29 @@ public class CockpitCam : AircraftCamera
 			}
 			//endpor causa da aceleração
 			
-			bool Lookin = false;
+			bool isLooking = false;
 			
 			// The last touch in the list wins. One ending cancels looking this frame.
 			foreach(Touch touch in Input.touches) 
 			{
 				if(touch.phase == TouchPhase.Began)
 				{
-					Lookin = true;
+					isLooking = true;
 				}
 				else if(touch.phase == TouchPhase.Moved)
 				{
-					Lookin = true;
+					isLooking = true;
 				}
 				else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 				{
-					Lookin = false;
+					isLooking = false;
 				}
 			}
 			
-		if(!Lookin)
-			Lookin = Input.GetMouseButton(0);
+		if(!isLooking)
+			isLooking = Input.GetMouseButton(0);
 		
-		if(Lookin && JoystickController.hitCount == 0)
+		if(isLooking && JoystickController.hitCount == 0)
 		{
 			if(FirstClick)
 			{
@@ -208,9 +208,9 @@ public class CockpitCam : AircraftCamera
 		else
 		{
 			//por causa da aceleração
-			if(myCam != null && !EvneroCam.clearCamIsActive && !cockpitCamIsActive)
+			if(aircraftCam != null && !EvneroCam.clearCamIsActive && !cockpitCamIsActive)
 			{
-				myCam.nearClipPlane = 1;
+				aircraftCam.nearClipPlane = 1;
 				
 				if (!changeSound)
 				{

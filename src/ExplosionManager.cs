@@ -187,13 +187,13 @@ public class ExplosionManager : MonoBehaviour {
 			// Folds roll into 0..180, so 350 degrees reads as 10.
 			currentRotation = currentRotation > 180 ? 360 - currentRotation : currentRotation;
 
-			bool breakInEarlierVelocity = aircraft.GetAirspeedKnots() >= maxLandingSpeedKNOTs;
-			bool breakIn90Degree 		= currentRotation >= maxRotationForLanding;
+			bool breakInHighVelocity = aircraft.GetAirspeedKnots() >= maxLandingSpeedKNOTs;
+			bool breakInSteepBank 		= currentRotation >= maxRotationForLanding;
 			bool breakWithoutWheels		= !wheelsInGround;
 
 			// Any one of the three conditions (speed, bank, or no grounded wheel) makes it a
 			// crash.
-			bool shouldBreakTheAircraft = breakInEarlierVelocity || breakIn90Degree || breakWithoutWheels;
+			bool shouldBreakTheAircraft = breakInHighVelocity || breakInSteepBank || breakWithoutWheels;
 			
 			if(shouldBreakTheAircraft)
 			{
@@ -268,7 +268,7 @@ public class ExplosionManager : MonoBehaviour {
 
 				RaycastHit hit;
 				if( Physics.Linecast(cg.transform.position, pos, out hit, maskLayerValue)){
-					for (Transform trans = hit.transform; trans != null; trans = trans.transform.parent) {
+					for (Transform trans = hit.transform; trans != null; trans = trans.parent) {
 						if(missionCreator.checkMissionCompleted(trans.name)){
 							break;
 						}

@@ -181,7 +181,7 @@ public class ReplayManager : MonoBehaviour {
 		else if (this.action == Action.record) {
 			// Recording deletes all old chunks and the marker first.
 			deleteOldReplay();
-			listOfSamples = null; listOfSamples = new ArrayList();
+			listOfSamples = new ArrayList();
 			replayFileIndex = 0;
 		}
 	}
@@ -252,7 +252,7 @@ public class ReplayManager : MonoBehaviour {
 			
 			lines = File.ReadAllLines(filenameWithPath);
 			
-			listOfSamples = null; listOfSamples = new ArrayList();
+			listOfSamples = new ArrayList();
 			
 			foreach (string buffer in lines) {
 				Sample sample = new Sample();
@@ -270,7 +270,7 @@ public class ReplayManager : MonoBehaviour {
 			
 			lines = File.ReadAllLines(checkFilenameWithPath);
 			
-			listOfSamples = null; listOfSamples = new ArrayList();
+			listOfSamples = new ArrayList();
 			
 			foreach (string buffer in lines) {
 				Sample sample = new Sample();
@@ -304,10 +304,10 @@ public class ReplayManager : MonoBehaviour {
 		}
 	}
 	
-	void animatePropeler (float speedNots) {
+	void animatePropeler (float speedKnots) {
 		if(listOfPropelerController != null){
 			foreach (PropelerController p in listOfPropelerController) {
-				p.updateSpeed(speedNots, 5.0f);
+				p.updateSpeed(speedKnots, 5.0f);
 			}
 		}
 	}

@@ -47,12 +47,12 @@ public class WBInstantiate : MonoBehaviour
             gamecam.gameCamera.farClipPlane = Mathf.Clamp(gamecam.gameCamera.farClipPlane + 100, 100, 20000);
     }
 
-    public GameObject InstantiateNewTerrain(Transform transform, string _name)
+    public GameObject InstantiateNewTerrain(Transform parent, string terrainName)
     {
         GameObject go = new GameObject();
 
-        go.name = _name;
-        go.transform.SetParent(transform, true);
+        go.name = terrainName;
+        go.transform.SetParent(parent, true);
         instantiateList.Add(go);
 
         return go;

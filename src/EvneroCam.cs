@@ -43,7 +43,7 @@ public class EvneroCam : AircraftCamera {
 	private bool FirstClick = true;
 	private Vector3 MouseStart;
 
-	private Camera myCam;
+	private Camera aircraftCam;
 	
 	private Vector3 resetView;
 	private Quaternion resetQuaternion;
@@ -78,7 +78,7 @@ public class EvneroCam : AircraftCamera {
 				// Exact name match; CockpitCam matches a substring.
 				if(current.name == "9 - Camera Aircraft")
 				{
-					myCam = current;
+					aircraftCam = current;
 				}
 			}
 		}
@@ -101,8 +101,8 @@ public class EvneroCam : AircraftCamera {
 				ctdReset++;
 			}
 
-			if(myCam != null)
-				myCam.nearClipPlane = .1f;
+			if(aircraftCam != null)
+				aircraftCam.nearClipPlane = .1f;
 			
 			//por causa da aceleração
 			if (changeSound)
@@ -114,7 +114,7 @@ public class EvneroCam : AircraftCamera {
 			}
 			//endpor causa da aceleração
 			
-			bool Lookin = false;
+			bool isLooking = false;
 			
 			// The last touch in the list wins. One ending after another moved cancels looking this
 			// frame.
@@ -122,22 +122,22 @@ public class EvneroCam : AircraftCamera {
 			{
 				if(touch.phase == TouchPhase.Began)
 				{
-					Lookin = true;
+					isLooking = true;
 				}
 				else if(touch.phase == TouchPhase.Moved)
 				{
-					Lookin = true;
+					isLooking = true;
 				}
 				else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 				{
-					Lookin = false;
+					isLooking = false;
 				}
 			}
 			
-			if(!Lookin)
-				Lookin = Input.GetMouseButton(0);
+			if(!isLooking)
+				isLooking = Input.GetMouseButton(0);
 			
-			if(Lookin && JoystickController.hitCount == 0)
+			if(isLooking && JoystickController.hitCount == 0)
 			{
 				if(FirstClick)
 				{
@@ -209,9 +209,9 @@ public class EvneroCam : AircraftCamera {
 		else
 		{
 			//por causa da aceleração
-			if(myCam != null && !EvneroCam.clearCamIsActive && !CockpitCam.cockpitCamIsActive)
+			if(aircraftCam != null && !EvneroCam.clearCamIsActive && !CockpitCam.cockpitCamIsActive)
 			{
-				myCam.nearClipPlane = 1;
+				aircraftCam.nearClipPlane = 1;
 				
 				if (!changeSound)
 				{
