@@ -114,25 +114,25 @@ public class ApproachingVector : MonoBehaviour
 			Runway takeOffRunway = mc.getTakeOffRunway ();
 			Runway landingRunway = mc.getLandingRunway ();
 			
-			Mission m = MissionCreator.mission;
+			Mission mission = MissionCreator.mission;
 			
 			startPoint = new GameObject ("startPoint");
 			endPoint = new GameObject ("endPoint");
 			
 			// determine take off direction
 			Waypoint[] wayPoints = mc.getAirportInitial ().GetComponentsInChildren<Waypoint> ();
-			Waypoint starWaypoint = null;
+			Waypoint startWaypoint = null;
 			foreach (Waypoint waypoint in wayPoints) {
 				
-				string name = takeOffRunway.top;
+				string wayName = takeOffRunway.top;
 				// Takes off from the runway end opposite the mission direction, or from the top
 				// end otherwise.
-				if (takeOffRunway.top == m.direction)
-					name = takeOffRunway.down;
+				if (takeOffRunway.top == mission.direction)
+					wayName = takeOffRunway.down;
 				
 				
-				if (waypoint.gameObject.name == name) {
-					starWaypoint = waypoint;
+				if (waypoint.gameObject.name == wayName) {
+					startWaypoint = waypoint;
 					break;
 				}
 				
@@ -141,8 +141,8 @@ public class ApproachingVector : MonoBehaviour
 			Waypoint endWaypoint = null;
 			foreach (Waypoint w in wayPoints) {
 				
-				string name = landingRunway.top;
-				if (w.gameObject.name == name) {
+				string wayName = landingRunway.top;
+				if (w.gameObject.name == wayName) {
 					endWaypoint = w;
 					break;
 				}
@@ -151,7 +151,7 @@ public class ApproachingVector : MonoBehaviour
 			
 			// Both runway waypoints must be found. If no child is named after the runway end, the
 			// waypoint is null and this line throws.
-			startPoint.transform.parent = starWaypoint.transform;
+			startPoint.transform.parent = startWaypoint.transform;
 			endPoint.transform.parent = endWaypoint.transform;
 			
 			startPoint.transform.localPosition = Vector3.zero;
@@ -298,7 +298,7 @@ public class ApproachingVector : MonoBehaviour
 		if (!pointsFound)
 			return;
 		
-		float distWay = speed * 0.6f;
+		float captureRadius = speed * 0.6f;
 		
 		if (stage == Stage.takeoff) {
 			Vector2 from = new Vector2 (transform.position.x, transform.position.z);
@@ -307,7 +307,7 @@ public class ApproachingVector : MonoBehaviour
 			// Reaching a point is tested only in the horizontal plane, so altitude differences
 			// never hold back a stage change. With speed 40, the capture radius is 40 * 0.6 = 24
 			// m.
-			if (Vector2.Distance (from, to) < distWay) {
+			if (Vector2.Distance (from, to) < captureRadius) {
 				
 				// next end way in line 
 				endWayInLine.transform.position = lstGPSPoints [2].pos;
@@ -324,7 +324,7 @@ public class ApproachingVector : MonoBehaviour
 			Vector2 from = new Vector2 (transform.position.x, transform.position.z);
 			Vector2 to = new Vector2 (endWayInLine.transform.position.x, endWayInLine.transform.position.z);
 			
-			if (Vector2.Distance (from, to) < distWay) {
+			if (Vector2.Distance (from, to) < captureRadius) {
 				
 				// next end way in line 
 				endWayInLine.transform.position = lstGPSPoints [3].pos;
@@ -340,7 +340,7 @@ public class ApproachingVector : MonoBehaviour
 			Vector2 from = new Vector2 (transform.position.x, transform.position.z);
 			Vector2 to = new Vector2 (endWayInLine.transform.position.x, endWayInLine.transform.position.z);
 			
-			if (Vector2.Distance (from, to) < distWay) {
+			if (Vector2.Distance (from, to) < captureRadius) {
 				
 				// next end way in line 
 				endWayInLine.transform.position = lstGPSPoints [4].pos;
@@ -356,7 +356,7 @@ public class ApproachingVector : MonoBehaviour
 			Vector2 from = new Vector2 (transform.position.x, transform.position.z);
 			Vector2 to = new Vector2 (endWayInLine.transform.position.x, endWayInLine.transform.position.z);
 			
-			if (Vector2.Distance (from, to) < distWay) {
+			if (Vector2.Distance (from, to) < captureRadius) {
 				
 				// next end way in line 
 				endWayInLine.transform.position = lstGPSPoints [5].pos;
@@ -370,7 +370,7 @@ public class ApproachingVector : MonoBehaviour
 			Vector2 from = new Vector2 (transform.position.x, transform.position.z);
 			Vector2 to = new Vector2 (endWayInLine.transform.position.x, endWayInLine.transform.position.z);
 			
-			if (Vector2.Distance (from, to) < distWay) {
+			if (Vector2.Distance (from, to) < captureRadius) {
 				
 				// next end way in line 
 				endWayInLine.transform.position = lstGPSPoints [6].pos;
@@ -386,7 +386,7 @@ public class ApproachingVector : MonoBehaviour
 			
 			// Finishing also stops sampling and flags readiness. The marker keeps flying forward
 			// after this.
-			if (Vector2.Distance (from, to) < distWay) {
+			if (Vector2.Distance (from, to) < captureRadius) {
 				CancelInvoke ("createWayPoint");
 				GPSPointsReady = true;
 			}
@@ -453,14 +453,14 @@ public class ApproachingVector : MonoBehaviour
 		// The nearest-sample search runs only on every second call, about once a second. The calls
 		// between only re-clamp and redraw the window.
 		if (ctdUtil % 2 == 0) {
-			float mind = 99999.0f;
+			float nearestDistance = 99999.0f;
 			for (int i = 0; i < indCreation; i++) {
 				Positioning p = lstPositions [i];
 				
 				float dist = Vector3.Distance (aircraft.transform.position, p.pos);
 				
-				if (dist < mind) {
-					mind = dist;
+				if (dist < nearestDistance) {
+					nearestDistance = dist;
 					visibleIndice = i;
 				}
 			}

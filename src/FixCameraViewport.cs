@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Adjusts a camera's viewport rect by a vertical offset that scales with the
-/// screen's aspect offsetY relative to 16:9.
+/// screen's aspect ratio relative to 16:9.
 /// </summary>
 public class FixCameraViewport : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class FixCameraViewport : MonoBehaviour
     /// <summary>
     /// Called once when the script initializes.  Sets the camera's rect so that
     /// its vertical position is offset in proportion to the screen's aspect
-    /// offsetY compared with 16:9.
+    /// ratio compared with 16:9.
     /// </summary>
     void Start()
     {

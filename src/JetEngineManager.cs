@@ -32,23 +32,23 @@ public class JetEngineManager : MonoBehaviour {
 		{
 			// Energy runs from base at zero power to base*(1+maxEffect) at full power, so 2 to 8
 			// above. Only the first engine is read.
-			float val = engines[0].GetEnginePowerZeroToOne()*(minFire*maxEffect);
-			float val2 = engines[0].GetEnginePowerZeroToOne()*(minCircle*maxEffect);
-			float val3 = engines[0].GetEnginePowerZeroToOne()*(minFlash*maxEffect);
-			float val4 = engines[0].GetEnginePowerZeroToOne()*(minSparcle*maxEffect);
+			float fireBoost = engines[0].GetEnginePowerZeroToOne()*(minFire*maxEffect);
+			float circleBoost = engines[0].GetEnginePowerZeroToOne()*(minCircle*maxEffect);
+			float flashBoost = engines[0].GetEnginePowerZeroToOne()*(minFlash*maxEffect);
+			float sparcleBoost = engines[0].GetEnginePowerZeroToOne()*(minSparcle*maxEffect);
 
-			emitterFire.minEnergy = minFire+val;
-			emitterFire.maxEnergy = minFire+val;
+			emitterFire.minEnergy = minFire+fireBoost;
+			emitterFire.maxEnergy = minFire+fireBoost;
 
-			emitterCircle.minEnergy = minCircle+val2;
-			emitterCircle.maxEnergy = minCircle+val2;
+			emitterCircle.minEnergy = minCircle+circleBoost;
+			emitterCircle.maxEnergy = minCircle+circleBoost;
 
-			emitterFlash.minEnergy = minFlash+val3;
-			emitterFlash.maxEnergy = minFlash+val3;
+			emitterFlash.minEnergy = minFlash+flashBoost;
+			emitterFlash.maxEnergy = minFlash+flashBoost;
 
 			if(emitterSparcle != null){
-				emitterSparcle.minEnergy = minSparcle+val4;
-				emitterSparcle.maxEnergy = minSparcle+val4;
+				emitterSparcle.minEnergy = minSparcle+sparcleBoost;
+				emitterSparcle.maxEnergy = minSparcle+sparcleBoost;
 			}
 
 			foreach(Engine engine in engines)

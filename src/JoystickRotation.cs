@@ -4,11 +4,11 @@ public class JoystickRotation : MonoBehaviour {
 
 	public float maxRotation = 45.0f, maxPitch;
 
-	Vector3 pitchPos, rotationPos;
+	Vector3 pitchPos, startEulerAngles;
 
 	// Use this for initialization
 	void Start () {
-		rotationPos = transform.localEulerAngles;
+		startEulerAngles = transform.localEulerAngles;
 		pitchPos = transform.localPosition;
 	}
 	
@@ -16,6 +16,6 @@ public class JoystickRotation : MonoBehaviour {
 	void Update () {
 		// Stick x turns about local y and stick y about local z, both added to the angles read in
 		// Start.
-		transform.localEulerAngles = new Vector3(rotationPos.x, rotationPos.y + maxRotation*JoystickManche.axis.x, rotationPos.z + maxPitch*JoystickManche.axis.y);
+		transform.localEulerAngles = new Vector3(startEulerAngles.x, startEulerAngles.y + maxRotation*JoystickManche.axis.x, startEulerAngles.z + maxPitch*JoystickManche.axis.y);
 	}
 }

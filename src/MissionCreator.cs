@@ -28,9 +28,9 @@ public class MissionCreator : MonoBehaviour {
 		Application.targetFrameRate = 60;
 		Resources.UnloadUnusedAssets(); 
 
-		// With no current mission set, loadRandom picks a fixed plane and mission instead.
+		// With no current mission set, loadDevelopmentMission picks a fixed plane and mission instead.
 		if(MissionGenerator.getCurrentMission()==null){ 
-			loadRandom();
+			loadDevelopmentMission();
 		}
 		else {
 			if(loadMissionInfo(MissionGenerator.getCurrentMission())){
@@ -83,23 +83,21 @@ public class MissionCreator : MonoBehaviour {
 			ReplayManager.sharedInstance().setAction(ReplayManager.Action.record);
 	}
 	
-	private void loadRandom(){
+	private void loadDevelopmentMission(){
 		
 
-		ArrayList missions = MissionGenerator.loadMissionFile();
+		ArrayList missionPlanes = MissionGenerator.loadMissionFile();
 
 		// Uses the plane at index planeOnDevelopment and its second mission.
-		int missionNumber=planeOnDevelopment;
-	 
-		MissionPlane missionPlane = (MissionPlane)missions[missionNumber];
+		MissionPlane missionPlane = (MissionPlane)missionPlanes[planeOnDevelopment];
 		
 		
 		int missionIndex = 1;
 		
-		Mission randomMission = (Mission)missionPlane.missions[missionIndex];
+		Mission developmentMission = (Mission)missionPlane.missions[missionIndex];
 		
 		
-		if(loadMissionInfo(randomMission)){
+		if(loadMissionInfo(developmentMission)){
 
 			LoadingManager currentLoadingController = gameObject.GetComponent<LoadingManager>();
 			currentLoadingController.firstThingsFirst();
@@ -131,7 +129,7 @@ public class MissionCreator : MonoBehaviour {
 		int weatherValue = (int)MethereologyStatus;
 
 		// notset (-1) falls back to the saved weather, which is 0 (clear) if never saved.
-		if(weatherValue==-1)
+		if(weatherValue==(int)Methereology.notset)
 			weatherValue = PlayerPrefs.GetInt(WEATHER);
 
 		TimeOfTheDay.wheater = weatherValue;
@@ -147,17 +145,17 @@ public class MissionCreator : MonoBehaviour {
 
 
 		//Set initial and end airports
-		Airport aI = null;
+		Airport startAirport = null;
 		foreach(Airport air in lstAirports){
 		
 			if(air.gameObject.name == mission.aeroportoInicial){
-				aI = air;
+				startAirport = air;
 				break;
 			}
 			
 		}
 		
-		initialAirport = aI;
+		initialAirport = startAirport;
 		
 		foreach(Airport air in lstAirports){
 			
@@ -171,7 +169,7 @@ public class MissionCreator : MonoBehaviour {
 		//search the direction waypoint
 		Waypoint[] childrenPoints;
 		// The initial airport must be found, and the start waypoint is searched only under it.
-		childrenPoints= aI.GetComponentsInChildren<Waypoint>();
+		childrenPoints= startAirport.GetComponentsInChildren<Waypoint>();
 	
 		point=null;
 

@@ -8,22 +8,22 @@ public class PropelerController : MonoBehaviour {
 	public Material propeler;
 	public Material propelerFast;
 
-	float currentRMP = 10.0f;
-	float maxRMP;
+	float currentRPM = 10.0f;
+	float maxRPM;
 	
 	float currentSpeed;
 	
-	Engine lstEngines;
+	Engine engine;
 	
 	bool locked;
 	
 	void Start () {
 		
 		// Takes the first Engine found in the scene. The range used is MaxRPM minus IdleRPM.
-		if(lstEngines == null) {
-			lstEngines = FindObjectOfType(typeof(Engine)) as Engine;
-			if(lstEngines != null){
-				maxRMP = lstEngines.MaxRPM-lstEngines.IdleRPM;
+		if(engine == null) {
+			engine = FindObjectOfType(typeof(Engine)) as Engine;
+			if(engine != null){
+				maxRPM = engine.MaxRPM-engine.IdleRPM;
 			}
 		}
 	}
@@ -36,23 +36,23 @@ public class PropelerController : MonoBehaviour {
 		this.currentSpeed = currentSpeed;
 		
 		// maxSpeed replaces the RPM range. Replay passes 5 here.
-		maxRMP = maxSpeed;
+		maxRPM = maxSpeed;
 		// At or above the maximum the materials keep their last alpha.
-		if (currentSpeed < maxRMP) {
+		if (currentSpeed < maxRPM) {
 
 			Color c = propelerFast.color;
 			
-			float a = currentSpeed/maxRMP;
+			float ratio = currentSpeed/maxRPM;
 			
 			// Fast blade alpha is capped at 0.7 and slow blade alpha is 0.9 minus the ratio. For
 			// example, a ratio of 0.5 gives 0.5 and 0.4.
-			c.a = a>0.7f ? 0.7f : a;
+			c.a = ratio>0.7f ? 0.7f : ratio;
 			
 			// These are shared materials, so every renderer using them fades together.
 			propelerFast.color = c;
 			
 			c = propeler.color;
-			c.a = .9f-a;
+			c.a = .9f-ratio;
 			propeler.color = c;
 
 		}
@@ -61,28 +61,28 @@ public class PropelerController : MonoBehaviour {
 	void Update () {
 		
 		if(!locked) {
-			if(lstEngines != null){
-				currentRMP = lstEngines.GetRPM()-lstEngines.IdleRPM;
+			if(engine != null){
+				currentRPM = engine.GetRPM()-engine.IdleRPM;
 				
-				if (currentRMP < maxRMP) {
+				if (currentRPM < maxRPM) {
 					Color c = propelerFast.color;
 					
-					float a = currentRMP/maxRMP;
+					float ratio = currentRPM/maxRPM;
 					
-					c.a = a>0.7f ? 0.7f : a;
+					c.a = ratio>0.7f ? 0.7f : ratio;
 					
 					propelerFast.color = c;
 					
 					c = propeler.color;
-					c.a = .9f-a;
+					c.a = .9f-ratio;
 					propeler.color = c;
 					
 				}
 			} else {
 				// Keeps looking for an Engine every frame until one exists.
-				lstEngines = FindObjectOfType(typeof(Engine)) as Engine;
-				if(lstEngines != null){
-					maxRMP = lstEngines.MaxRPM-lstEngines.IdleRPM;
+				engine = FindObjectOfType(typeof(Engine)) as Engine;
+				if(engine != null){
+					maxRPM = engine.MaxRPM-engine.IdleRPM;
 				}
 			}
 		}

@@ -25,10 +25,10 @@ public class TGAdColony : MonoBehaviour {
 			if(Debug.isDebugBuild)
 				Debug.Log("TGMediation TGAdColony = Setup");
 		
-			GameObject obj = new GameObject("TGAdColonyListener");
+			GameObject listener = new GameObject("TGAdColonyListener");
 			// Keeps the listener alive across scene loads so callbacks still arrive.
-			DontDestroyOnLoad(obj); 
-			obj.AddComponent<TGAdColony>();
+			DontDestroyOnLoad(listener); 
+			listener.AddComponent<TGAdColony>();
 		
 			AdColony.Configure("1.0", app_id, new string[] { rewarded_id, interstitial_id });
 		}

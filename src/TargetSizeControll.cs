@@ -16,9 +16,9 @@ public class TargetSizeControll : MonoBehaviour {
 		// Moves the sibling label down 5 units and keeps its original text as the base of the
 		// distance text.
 		lbl = transform.parent.GetComponentInChildren<TextMesh>();
-		Vector3 zIndex = lbl.transform.localPosition;
-		zIndex.y-=5;
-		lbl.transform.localPosition = zIndex;
+		Vector3 labelPosition = lbl.transform.localPosition;
+		labelPosition.y-=5;
+		lbl.transform.localPosition = labelPosition;
 		lblString = lbl.text;
 	}
 	
