@@ -25,7 +25,7 @@ public class TGAppLovin : MonoBehaviour
             {
                 if (Debug.isDebugBuild)
                 {
-                    Debug.Log("TGMediation AppLovingAds = SETUP");
+                    Debug.Log("TGMediation AppLovinAds = SETUP");
                 }
                 initialized = true;
                 var listener = new GameObject("TGAppLovinListener");
